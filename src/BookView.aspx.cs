@@ -1,0 +1,47 @@
+using System;
+using System.Data;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using MyDll;
+
+public partial class Book_BookView : BasePage
+{
+    public string id;
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        AjaxPro.Utility.RegisterTypeForAjax(typeof(Book_BookView));//注册ajaxPro后台函数
+        id = BaseBN.Decrypt(Request.QueryString[Prm.id]);
+        if (!IsPostBack)
+        {
+            Top1.lc = Menu.BookList;
+            getTaskView();
+        }
+    }    
+
+    /// <summary>
+    /// 显示通讯录详细信息
+    /// </summary>
+    private void getTaskView()
+    {
+        string sql = "select * from V_Book where PKID=" + id;
+        DataTable dt = Func.GetDataTable(sql);
+        if (dt.Rows.Count > 0)
+        {
+            lbName.Text = dt.Rows[0]["Name"].ToString();
+            lbCompany.Text = dt.Rows[0]["Company"].ToString();
+            lbDuty.Text = dt.Rows[0]["Duty"].ToString();
+            lbMob.Text = dt.Rows[0]["Mob"].ToString();
+            lbTel.Text = dt.Rows[0]["Tel"].ToString();
+            lbEmail.Text = dt.Rows[0]["Email"].ToString();
+            lbAddr.Text = dt.Rows[0]["Addr"].ToString();
+            lbFax.Text = dt.Rows[0]["Fax"].ToString();
+            lbHomepage.Text = "<a href='" + dt.Rows[0]["Homepage"].ToString() + "' target='_blank'>" + dt.Rows[0]["Homepage"].ToString() + "</a>";
+            lbUName.Text = dt.Rows[0]["UName"].ToString();
+        }
+        
+    }
+}

@@ -1,0 +1,91 @@
+using System;
+using System.Data;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.IO;
+
+using MyDll;
+
+public class Meeting_MeetingAdd : BasePage
+{
+    protected HtmlHead Head1;
+    protected TextBox tbName;
+    protected CheckBoxList cbInvolved;
+    protected Ui_ChooseDatetime ChooseDatetime1;
+    protected TextBox tbPlace;
+    protected TextBox tbTimeL;
+    protected HtmlTextArea content1;
+    protected HiddenField hfFile;
+    protected Label lbError;
+    protected ImageButton btnSave;
+    protected HtmlForm form1;
+
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        AjaxPro.Utility.RegisterTypeForAjax(typeof(Meeting_MeetingAdd));
+
+        if (!IsPostBack)
+        {
+            Page_first();
+        }
+    }
+
+    private void Page_first()
+    {
+		//加载常参;
+		string sql = ConstV.Key_FunctionalPage_sql;
+		DataTable dt = Func.GetDataTable(sql);
+		cbInvolved.DataSource = dt;
+		cbInvolved.DataBind();
+
+		string KeyFunctionalPage = "";
+		for (int i = 0; i < dt.Rows.Count; i++)
+		{
+			KeyFunctionalPage = KeyFunctionalPage + ((object)dt.Rows[i][ConstV.Field_Name]).ToString() + ConstV.KeyFunctionalPage;
+		}
+		if (KeyFunctionalPage.Length > 0)
+		{
+			KeyFunctionalPage = KeyFunctionalPage.TrimEnd(','); ;
+		}
+		cbInvolved.Attributes[ConstV.Field_KeyFunctionalPage] = KeyFunctionalPage;
+    }
+
+    [AjaxPro.AjaxMethod]
+    public string ClearFile(string name)
+    {
+        if (string.IsNullOrEmpty(name) || name.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0 || name.Trim('.').Length == 0)
+        {
+            return "";
+        }
+        File.Delete(Server.MapPath(ConstV.meeting + name + ConstV.dot));
+        return "";
+    }
+
+    [AjaxPro.AjaxMethod]
+    public string Save(string name, string involved, string stime, string place, string timel, string remark, string attachment)
+    {
+        stime = stime == "" ? ConstV.NOW : ConstV.quotation + BaseBN.Format(stime) + ConstV.quotation;
+        string sql = ConstV.epp_meeting_houml;
+        sql = sql + BaseBN.Format(name);//会议名称
+        sql = sql + ConstV.comma;
+        sql = sql + BaseBN.Format(involved);//与会人员
+        sql = sql + ConstV.comma;
+        sql = sql + stime;//开始时间
+        sql = sql + ConstV.comma;
+        sql = sql + BaseBN.Format(place);//会议地点
+        sql = sql + ConstV.comma;
+        sql = sql + BaseBN.Format(timel);//会议时长
+        sql = sql + ConstV.comma;
+        sql = sql + BaseBN.Format(remark);//会议内容
+        sql = sql + ConstV.comma;
+        sql = sql + BaseBN.Format(attachment);//会议附件
+        sql = sql + ConstV.comma;
+        sql = sql + BaseBN.Decrypt(HttpContext.Current.Request.Cookies[ConstV.UserID].Value);
+        sql = sql + ConstV.End;
+        return Func.RunSql(sql).ToString();
+    }
+}

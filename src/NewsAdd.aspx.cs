@@ -1,0 +1,42 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using MyDll;
+
+public partial class News_NewsAdd : BasePage
+{
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        AjaxPro.Utility.RegisterTypeForAjax(typeof(News_NewsAdd));
+        if (!IsPostBack)
+        {
+            CheckPurview((int)Flag.Purview.NewsAdd);
+        }
+    }
+
+    #region 清除文件
+    [AjaxPro.AjaxMethod]
+    public string ClearFile(string name)
+    {
+        System.IO.File.Delete(Server.MapPath("../" + name + ""));
+        return "";
+    }
+    #endregion
+
+    #region 保存记录
+    [AjaxPro.AjaxMethod]
+    public string Save(string tid,string name, string remark, string attachment,string iftop)
+    {
+        int tidValue, iftopValue;
+        int.TryParse(tid, out tidValue);
+        int.TryParse(iftop, out iftopValue);
+        string sql = "insert into i_News(TID,Title,Content,attachment,iftop,adduid,addtime) values (" + tidValue + ",'" + Format(name) + "','" + Format(remark)+"','"+Format(attachment)+"',"+iftopValue+"," + BaseBN.Decrypt(HttpContext.Current.Request.Cookies["veUECnh1F9crd8tzRqnV"].Value) + ",getdate())";
+        return Func.RunSql(sql).ToString();
+    }
+    #endregion
+    
+}

@@ -1,0 +1,44 @@
+using System;
+using System.Web.UI.WebControls;
+
+/// <summary>
+/// Ui_ChooseDate 的摘要说明
+/// </summary>
+public class Ui_ChooseDate : System.Web.UI.UserControl
+{
+    protected TextBox tbDate;
+
+    protected void Page_Load(object sender, EventArgs e)
+    {
+    }
+
+
+    /// <summary>
+    /// 日期选择控件的属性
+    /// </summary>
+    public string DateDetail
+    {
+        get
+        {
+            // Blank text reads as an empty string; other text is reparsed and returned in the
+            // current culture's short date form.
+            if (!string.IsNullOrEmpty(this.tbDate.Text.Trim()))
+                return Convert.ToDateTime(this.tbDate.Text.Trim()).ToShortDateString();
+            else
+                return "";
+        }
+        set
+        {
+            // A value that cannot be parsed clears the box.
+            try
+            {
+                this.tbDate.Text = Convert.ToDateTime(value).ToShortDateString().ToString();
+            }
+            catch (System.Exception ex)
+            {
+                this.tbDate.Text = "";
+                ex.ToString();
+            }
+        }
+    }
+}
