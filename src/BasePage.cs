@@ -68,7 +68,7 @@ public class BasePage : System.Web.UI.Page
 
         if (!ReturnTF(cdKey, htmid, cdageTime))
         {
-            var url = "/license.aspx";
+            var url = "/Setting/Reg.aspx";
             Response.Redirect(url, true);
         }
     }
@@ -194,7 +194,7 @@ public class BasePage : System.Web.UI.Page
     protected void SetMyPurview()
     {
         long uid;
-        long.TryParse(BaseBN.Decrypt(Request.Cookies.Get("uid").Value), out uid);
+        long.TryParse(BaseBN.Decrypt(Request.Cookies.Get("sapZh1b").Value), out uid);
         string strSql = "select * from Sys_Role where ";
         strSql = strSql + " id=(select  rid from Sys_Member where id=" +
                  uid + ")";
@@ -211,8 +211,14 @@ public class BasePage : System.Web.UI.Page
     {
         if (!MyPurview.Contains(pur))
         {
-            Response.Redirect("/Admin/Common/Msg.aspx", true);//无权限
+            Response.Redirect("/Refuse.aspx", true);//无权限
         }
+    }
+
+    //检查权限（数字权限码）
+    protected void CheckPurview(int pur)
+    {
+        CheckPurview(pur.ToString());
     }
 
     private void InvalidateLicense(string mac)

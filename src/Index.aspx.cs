@@ -26,7 +26,7 @@ public partial class Index : System.Web.UI.Page
         {
             try
             {
-                tbUserName.Text = BaseBN.Decrypt(Request.Cookies.Get("sapV5h").Value);
+                tbUserName.Text = BaseBN.Decrypt(Request.Cookies.Get("ApTaoZhuang").Value);
                 cbRemember.Checked = true;
             }
             catch
@@ -85,7 +85,7 @@ public partial class Index : System.Web.UI.Page
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     protected void btnLogin_Click(object sender, ImageClickEventArgs e)
     {
-        string sqltext = "select ID,UserName,RealName,Status from DcUser where UserName='" + BaseBN.Format(tbUserName.Text) + "' and password='" + BaseBN.MD5Encrypt(BaseBN.Format(tbPassword.Text)) + "'";
+        string sqltext = "select ID,UserName,RealName,Status,tbNum,DepID from DcUser where UserName='" + BaseBN.Format(tbUserName.Text) + "' and password='" + BaseBN.MD5Encrypt(BaseBN.Format(tbPassword.Text)) + "'";
         DataTable dt = Func.GetDataTable(sqltext);
         if (dt.Rows.Count > 0)
         {
@@ -100,6 +100,10 @@ public partial class Index : System.Web.UI.Page
             Response.Cookies["sapV5h"].Expires = DateTime.Now.AddDays(1);
             Response.Cookies["sap62VnrQ"].Value = BaseBN.Encrypt(dt.Rows[0]["Status"].ToString());
             Response.Cookies["sap62VnrQ"].Expires = DateTime.Now.AddDays(1);
+            Response.Cookies["sapm8Kv"].Value = BaseBN.Encrypt(dt.Rows[0]["tbNum"].ToString());
+            Response.Cookies["sapm8Kv"].Expires = DateTime.Now.AddDays(1);
+            Response.Cookies["DepID"].Value = BaseBN.Encrypt(dt.Rows[0]["DepID"].ToString());
+            Response.Cookies["DepID"].Expires = DateTime.Now.AddDays(1);
             Session["Identify"] = "AbC";
             if (cbRemember.Checked)
             {   //remember user

@@ -10,12 +10,12 @@ public partial class Logout : System.Web.UI.Page
 {
     protected void Page_Load(object sender, EventArgs e)
     {
-        HttpCookie aCookie = Request.Cookies["Login"];
+        HttpCookie aCookie = Request.Cookies["sapZh1b"];
         if (aCookie != null)
         {
             aCookie.Expires = DateTime.Now.AddDays(-10);
             Response.Cookies.Add(aCookie);
         }
-        Response.Redirect("Login.aspx");
+        Response.Redirect("Index.aspx");
     }
 }

@@ -24,13 +24,13 @@ public partial class Tool : System.Web.UI.Page
                 aO.Attributes.Add("class", "icon active");
             }
             BaseTool bT = new BaseTool();
-            lbLoginName.Text = bT.GetUserName(BaseBN.Decrypt(Request.Cookies.Get("Login").Value));
+            lbLoginName.Text = bT.GetUserName(BaseBN.Decrypt(Request.Cookies.Get("sapZh1b").Value));
         }
     }
     private void GetSetAccess()
     {
         long userId;
-        if (!long.TryParse(BaseBN.Decrypt(Request.Cookies.Get("Login").Value), out userId))
+        if (!long.TryParse(BaseBN.Decrypt(Request.Cookies.Get("sapZh1b").Value), out userId))
         {
             return;
         }
@@ -54,11 +54,11 @@ public partial class Tool : System.Web.UI.Page
         {
             order = "M_News";
         }
-        else if (url.IndexOf("meeting") > -1)
+        else if (url.IndexOf("Meeting") > -1)
         {
             order = "M_Meeting";
         }
-        else if (url.IndexOf("book") > -1)
+        else if (url.IndexOf("Book") > -1)
         {
             order = "M_Book";
         }
@@ -66,11 +66,11 @@ public partial class Tool : System.Web.UI.Page
         {
             order = "M_OfficeSupplies";
         }
-        else if (url.IndexOf("schedule") > -1)
+        else if (url.IndexOf("Schedule") > -1)
         {
             order = "M_Schedule";
         }
-        else if (url.IndexOf("WorkflowExpe") > -1)
+        else if (url.IndexOf("Workflow") > -1)
         {
             order = "M_Workflow";
         }
@@ -78,7 +78,7 @@ public partial class Tool : System.Web.UI.Page
         {
             order = "M_Generalize";
         }
-        else if (url.IndexOf("BaseSetting") > -1)
+        else if (url.IndexOf("Setting") > -1)
         {
             order = "M_Setting";
         }

@@ -1,0 +1,2 @@
+<%@ Page Language="C#" Inherits="Logout" %>
+<html><body><form id="form1" runat="server"></form></body></html>
