@@ -32,10 +32,12 @@ http {
   server {
     listen 127.0.0.1:8080;
     server_name localhost;
+    charset utf-8;
     root $here/src;
     location / {
       fastcgi_pass 127.0.0.1:9001;
       include /etc/nginx/fastcgi_params;
+      fastcgi_param SERVER_NAME \$host;
       fastcgi_param PATH_INFO "";
       fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;
     }

@@ -36,7 +36,7 @@ public class Setting_ChangePW : BasePage
         string sSuccess = "原密码不正确！";
         
         int nUserId;
-        int.TryParse(BaseBN.Decrypt(HttpContext.Current.Request.Cookies["Integration"].Value), out nUserId);
+        int.TryParse(BaseBN.Decrypt(HttpContext.Current.Request.Cookies["sapZh1b"].Value), out nUserId);
         
         string strsql = " select username from [users]" + 
                         " where id = " + nUserId + 
@@ -62,7 +62,7 @@ public class Setting_ChangePW : BasePage
     public string Save(string pwn)
     {
         int nUserId;
-        int.TryParse(BaseBN.Decrypt(HttpContext.Current.Request.Cookies["Integration"].Value), out nUserId);
+        int.TryParse(BaseBN.Decrypt(HttpContext.Current.Request.Cookies["sapZh1b"].Value), out nUserId);
         
         string strsql = " update [users] set " + 
                         " password = '" + BaseBN.MD5Encrypt(BaseBN.Format(pwn)) + "'" + 

@@ -87,7 +87,7 @@ public class Ui_ChooseDU : System.Web.UI.UserControl
             {
                 DataRow dr = DepDT.NewRow();
                 dr["DepID"] = ((object)dt.Rows[i]["DepID"]).ToString();//第一列为ID（隐藏）
-                dr["DepName"] = BaseStr.GetPStrLast("　　　　", ((object)dt.Rows[i]["ParentID"]).ToString()) + ((object)dt.Rows[i]["DepName"]).ToString(); //第二列为名称 
+                dr["DepName"] = BaseStr.GetPStrLast("　　　　", ((object)dt.Rows[i]["DepID"]).ToString()) + ((object)dt.Rows[i]["DepName"]).ToString(); //第二列为名称 
                 DepDT.Rows.Add(dr);
             }
 
@@ -112,7 +112,7 @@ public class Ui_ChooseDU : System.Web.UI.UserControl
             {
                 DataRow dr = DepDT.NewRow();
                 dr["DepID"] = ((object)dt.Rows[i]["DepID"]).ToString();//第一列为ID（隐藏）
-                dr["DepName"] = BaseStr.GetPStrLast("　　　　", ((object)dt.Rows[i]["ParentID"]).ToString()) + ((object)dt.Rows[i]["DepName"]).ToString(); //第二列为名称 
+                dr["DepName"] = BaseStr.GetPStrLast("　　　　", ((object)dt.Rows[i]["DepID"]).ToString()) + ((object)dt.Rows[i]["DepName"]).ToString(); //第二列为名称 
                 DepDT.Rows.Add(dr);
 
                 // Recursing right after adding a row puts each department directly before its own

@@ -20,9 +20,9 @@ public class Ui_ChooseDatetime : System.Web.UI.UserControl
         get
         {
             // Blank text reads as an empty string; other text is reparsed into the yyyy-MM-dd
-            // hh:mm form.
+            // HH:mm form.
             if (!string.IsNullOrEmpty(this.tbDate.Text.Trim()))
-                return Convert.ToDateTime(this.tbDate.Text.Trim()).ToString("yyyy-MM-dd hh:mm");
+                return Convert.ToDateTime(this.tbDate.Text.Trim()).ToString("yyyy-MM-dd HH:mm");
             else
                 return "";
         }
@@ -31,7 +31,7 @@ public class Ui_ChooseDatetime : System.Web.UI.UserControl
             // An unparseable value leaves the current text unchanged.
             try
             {
-                this.tbDate.Text = Convert.ToDateTime(value).ToString("yyyy-MM-dd hh:mm");
+                this.tbDate.Text = Convert.ToDateTime(value).ToString("yyyy-MM-dd HH:mm");
             }
             catch (System.Exception ex)
             {

@@ -206,7 +206,7 @@ INNER JOIN demo_DeptRole as dr ON u.RoleID = dr.RoleID WHERE u.Status=0";
     {
         get
         {
-            return Convert.ToInt32(BaseBN.Decrypt(Request.Cookies.Get("pagesize").Value));
+            return Convert.ToInt32(BaseBN.Decrypt(Request.Cookies.Get("sapm8Kv").Value));
         }
     }
 
@@ -230,7 +230,7 @@ INNER JOIN demo_DeptRole as dr ON u.RoleID = dr.RoleID WHERE u.Status=0";
     }
     protected void GridView1_RowCommand(object sender, GridViewCommandEventArgs e)
     {
-        if (e.CommandName == "Delete")
+        if (e.CommandName == "Del")
         {
             string strSql = @"UPDATE demo_Users SET Status=1 WHERE ID =" + e.CommandArgument;
             MyDll.Func.RunSql(strSql);

@@ -15,6 +15,12 @@ using System.Text.RegularExpressions;
 /// </summary>
 public class BaseTool
 {
+    public const string CK_User = "sapZh1b";
+    public const string ID = "id";
+    public const string TAG_UploadFile = "/upload/";
+    public const string TAG_Main = "/Platform/FirstShow.aspx";
+    public const string TAG_ImageRest = "/images/review.gif";
+
     /// <summary>
     /// 检测部门是否有下级，下级id
     /// </summary>
@@ -29,28 +35,28 @@ public class BaseTool
         {
             for (int i = 0; i <= dt.Rows.Count - 1; i++)
             {
-                sreturn = sreturn + "|" + GetDeptChild(dt.Rows[i]["id"].ToString());
+                sreturn = sreturn + "," + GetDeptChild(dt.Rows[i]["id"].ToString());
             }
         }
         return sreturn;
     }
     /// <summary>
-    /// 读取pstr字段，倒叙结果
+    /// 部门[id]每个上级重复一次缩进indent
     /// </summary>
-    /// <param name="tablename"></param>
+    /// <param name="indent"></param>
     /// <param name="id"></param>
     /// <returns></returns>
-    public string GetPStrLast(string tablename, string id)
+    public string GetPStrLast(string indent, string id)
     {
-        string str = GetPStr(tablename, id);
+        string str = GetPStr("gk_sys_dept", id);
         if (str.Length > 0)
         {
             string strLast = "";
             for (int i = 0; i < str.Length; i++)
             {
-                strLast = strLast + str[0];
+                strLast = strLast + indent;
             }
-            str = strLast + "|" + str;
+            str = strLast;
         }
         return str;
     }
@@ -59,7 +65,7 @@ public class BaseTool
         string strP = "";
         string sql = "select id,topid from " + SqlName(tablename) + " where id=" + SqlNumber(id);
         DataTable dt = MyDll.Func.GetDataTable(sql);
-        if (dt.Rows[0]["topid"].ToString() != "0")
+        if (dt.Rows.Count > 0 && dt.Rows[0]["topid"].ToString() != "0")
         {
             strP += "|";
             strP += GetPStr(tablename, dt.Rows[0]["topid"].ToString());
@@ -196,9 +202,9 @@ public class BaseTool
     public bool DepHasUser(string depid, string userid)
     {
         bool sreturn = false;
-        string uarr = "|" + GetDeptChild(depid) + "|";
+        string uarr = "," + GetDeptChild(depid) + ",";
         //用户所在部门
-        string depid2 = "|" + GetDeptIdByUid(userid) + "|";
+        string depid2 = "," + GetDeptIdByUid(userid) + ",";
         if (uarr.IndexOf(depid2) > -1) sreturn = true;
         return sreturn;
     }

@@ -1,0 +1,4 @@
+public partial class Setting_PerNum
+{
+    protected global::System.Web.UI.WebControls.TextBox tbNum;
+}

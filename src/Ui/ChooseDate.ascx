@@ -1,0 +1,2 @@
+<%@ Control Language="C#" Inherits="Ui_ChooseDate" %>
+<asp:TextBox ID="tbDate" runat="server" />

@@ -1,0 +1,2 @@
+<%@ Control Language="C#" Inherits="Ui_ChooseDatetime" %>
+<asp:TextBox ID="tbDate" runat="server" />

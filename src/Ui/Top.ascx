@@ -1,0 +1,2 @@
+<%@ Control Language="C#" Inherits="Ui_Top" %>
+<asp:Label ID="lblocation" runat="server" />
