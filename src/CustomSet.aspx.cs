@@ -53,9 +53,9 @@ public partial class Setting_CustomSet : BasePage
         string sqltext = "select max(Rank) from DcCustom where Type=" + Edge + "";
         DataTable dt = Func.GetDataTable(sqltext);
         int Rank = 1;
-        if (dt.Rows[0]["Max(Rank)"].ToString() != "")
+        if (dt.Rows[0]["Column1"].ToString() != "")
         {
-            Rank = Convert.ToInt32(dt.Rows[0]["Max(Rank)"].ToString()) + 1;
+            Rank = Convert.ToInt32(dt.Rows[0]["Column1"].ToString()) + 1;
         }
         return Rank;
     }

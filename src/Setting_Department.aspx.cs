@@ -59,7 +59,7 @@ public class Setting_Department : BasePage
             for (int i = 0; i < dtDep.Rows.Count; i++)
             {
                 strDep = strDep + "<tr><td>" +
-                         oBaseTool.GetPStrLast(ProSet.cImage_BaseUrl + "Setting/Image/", dtDep.Rows[i]["level"].ToString()) +
+                         oBaseTool.GetPStrLast("　　", dtDep.Rows[i]["id"].ToString()) +
                          "<img src=\"" + ProSet.cImage_BaseUrl + "Setting/Image/icon2.gif\" align=\"texttop\"/> " +
                          dtDep.Rows[i]["name"].ToString() + "</td><td nowrap align=\"center\"><a href=\"Javascript:ShowPage('Edit','" + 
                          dtDep.Rows[i]["id"].ToString() + "','" + dtDep.Rows[i]["name"].ToString() + "')\">" + 
