@@ -2,7 +2,7 @@
 <!DOCTYPE html>
 <html>
 <head><title>Program</title></head>
-<frameset rows="90,*">
+<frameset rows="150,*">
     <frame name="top" src="../Tool.aspx" />
     <frame name="main" src="../Platform/FirstShow.aspx" />
 </frameset>
