@@ -62,7 +62,7 @@ public partial class Book_BookEdit : BasePage
                 + ",'" + BaseBN.Format(company) + "'"
                 + ",'" + BaseBN.Format(addr) + "'"
                 + ",'" + BaseBN.Format(homepage) + "'"
-                + ",'" + BaseBN.Format(BaseBN.Decrypt(System.Web.HttpContext.Current.Request.Cookies["DepID"].Value)) + "'"
+                + ",'" + BaseBN.Format(BaseBN.Decrypt(System.Web.HttpContext.Current.Request.Cookies["sapZh1b"].Value)) + "'"
                 + ")";
         }
         else

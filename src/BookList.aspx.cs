@@ -82,7 +82,7 @@ public partial class Book_BookList : BasePage
                     if (ChooseDU1.DUdvalue != BtnObject.AllDU && ChooseDU1.DUdvalue != "")//选择了一个部门
                     {
                         BaseTool obj = new BaseTool();
-                        str_where = str_where + " and DUB in " + obj.GetDeptChild(ChooseDU1.DUdvalue) + "";
+                        str_where = str_where + " and DUB in (select F_UserId from tf_User where F_DepartmentId in (" + obj.GetDeptChild(ChooseDU1.DUdvalue) + "))";
                     }
                 }
             }
@@ -97,12 +97,12 @@ public partial class Book_BookList : BasePage
                     if (ChooseDU1.DUdvalue != BtnObject.AllDU && ChooseDU1.DUdvalue != "")//选择了一个部门
                     {
                         BaseTool obj = new BaseTool();
-                        str_where = str_where + " and DUB in " + obj.GetDeptChild(ChooseDU1.DUdvalue) + "";
+                        str_where = str_where + " and DUB in (select F_UserId from tf_User where F_DepartmentId in (" + obj.GetDeptChild(ChooseDU1.DUdvalue) + "))";
                     }
                     else//未选择,，就默认查找当前导航的全下级
                     {
                         BaseTool obj = new BaseTool();
-                        str_where = str_where + " and DUB in " + obj.GetDeptChild(ChooseDU1.topDept) + "";
+                        str_where = str_where + " and DUB in (select F_UserId from tf_User where F_DepartmentId in (" + obj.GetDeptChild(ChooseDU1.topDept) + "))";
                     }
                 }
             }
@@ -112,7 +112,7 @@ public partial class Book_BookList : BasePage
             str_where = str_where + " and DUB = " + BaseBN.Decrypt(Request.Cookies.Get(LbCookie.UserID).Value);//默认绑定本人的
         }
         string sql = "SELECT TOP " + this.PageSize.ToString() + " * FROM dbo.XTBook WHERE 1=1 " + str_where +
-                     " and CreateTime < (SELECT MIN(CreateTime) FROM (SELECT TOP " + (PageSize * Convert.ToInt32(CurPage.Value))
+                     " and CreateTime < (SELECT isnull(MIN(CreateTime),'9999-12-31') FROM (SELECT TOP " + (PageSize * Convert.ToInt32(CurPage.Value))
                      + " CreateTime FROM dbo.XTBook WHERE 1=1  " + str_where + " ORDER BY CreateTime DESC) AS T) ORDER BY CreateTime DESC ";
         DataTable dt = Func.GetDataTable(sql);
         return dt;
@@ -153,7 +153,7 @@ public partial class Book_BookList : BasePage
                     if (ChooseDU1.DUdvalue != BtnObject.AllDU && ChooseDU1.DUdvalue != "")//选择了一个部门
                     {
                         BaseTool obj = new BaseTool();
-                        sql = sql + " and DUB in " + obj.GetDeptChild(ChooseDU1.DUdvalue) + "";
+                        sql = sql + " and DUB in (select F_UserId from tf_User where F_DepartmentId in (" + obj.GetDeptChild(ChooseDU1.DUdvalue) + "))";
                     }
                 }
             }
@@ -168,12 +168,12 @@ public partial class Book_BookList : BasePage
                     if (ChooseDU1.DUdvalue != BtnObject.AllDU && ChooseDU1.DUdvalue != "")//选择了一个部门
                     {
                         BaseTool obj = new BaseTool();
-                        sql = sql + " and DUB in " + obj.GetDeptChild(ChooseDU1.DUdvalue) + "";
+                        sql = sql + " and DUB in (select F_UserId from tf_User where F_DepartmentId in (" + obj.GetDeptChild(ChooseDU1.DUdvalue) + "))";
                     }
                     else//未选择,，就默认查找当前导航的全下级
                     {
                         BaseTool obj = new BaseTool();
-                        sql = sql + " and DUB in " + obj.GetDeptChild(ChooseDU1.topDept) + "";
+                        sql = sql + " and DUB in (select F_UserId from tf_User where F_DepartmentId in (" + obj.GetDeptChild(ChooseDU1.topDept) + "))";
                     }
                 }
             }

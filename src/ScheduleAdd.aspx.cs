@@ -20,7 +20,7 @@ public partial class Schedule_ScheduleAdd : BasePage
     [AjaxMethod]
     public string Save(string name, string exetime, string grade)
     {
-        string SqlStr = "insert into Schedule(Name,ExeTime,Grade,UserId,AddTime) values(" + BaseBN.Format(name) + "," + BaseBN.Format(exetime) + "," + BaseBN.Format(grade) + "," + ToSqlId(BaseBN.Decrypt(HttpContext.Current.Request.Cookies["syledorOaId"].Value)) + ",getdate())";
+        string SqlStr = "insert into Schedule(Name,ExeTime,Grade,UserId,AddTime) values('" + BaseBN.Format(name) + "','" + BaseBN.Format(exetime) + "','" + BaseBN.Format(grade) + "'," + ToSqlId(BaseBN.Decrypt(HttpContext.Current.Request.Cookies["sapZh1b"].Value)) + ",getdate())";
         return Func.RunSql(SqlStr).ToString();
     }
 

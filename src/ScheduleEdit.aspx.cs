@@ -39,7 +39,7 @@ public partial class Schedule_ScheduleEdit : BasePage
     [AjaxMethod]
     public string Save(string id, string name, string exetime, string grade)
     {
-        string SqlStr = "update Schedule set Name=" + BaseBN.Format(name) + ", ExeTime=" + BaseBN.Format(exetime) + ", Grade=" + BaseBN.Format(grade) + " where Id=" + ToSqlId(BaseBN.Decrypt(id));
+        string SqlStr = "update Schedule set Name='" + BaseBN.Format(name) + "', ExeTime='" + BaseBN.Format(exetime) + "', Grade='" + BaseBN.Format(grade) + "' where Id=" + ToSqlId(BaseBN.Decrypt(id));
         return Func.RunSql(SqlStr).ToString();
     }
 

@@ -28,7 +28,7 @@ public partial class Schedule_ScheduleList : BasePage, System.Web.SessionState.I
             else if (MyPurview.Contains("日程管理权限_日程管理_数据权限_部门"))
             {
                 this.ul_ChooseDU.Visible = true;
-                ChooseDU1.topDept = BaseBN.Decrypt(Request.Cookies.Get("CookiesDR").Value);
+                ChooseDU1.topDept = BaseBN.Decrypt(Request.Cookies.Get("DepID").Value);
             }
             RowCount();
         }
@@ -75,7 +75,7 @@ public partial class Schedule_ScheduleList : BasePage, System.Web.SessionState.I
         }
         if (ChooseDate1.DateDetail != "")
         {
-            sqlstr += " and t0.F_StartTime>'" + SqlDate(ChooseDate1.DateDetail) + " 00:00:00.000'";
+            sqlstr += " and t0.F_StartTime>='" + SqlDate(ChooseDate1.DateDetail) + " 00:00:00.000'";
         }
         if (ChooseDate2.DateDetail != "")
         {
@@ -120,13 +120,13 @@ public partial class Schedule_ScheduleList : BasePage, System.Web.SessionState.I
         }
         else
         {
-            sqlstr += " and t1.F_UserId=" + BaseBN.Decrypt(Request.Cookies.Get("CookiesEmpNumber").Value);
+            sqlstr += " and t1.F_UserId=" + BaseBN.Decrypt(Request.Cookies.Get("sapZh1b").Value);
         }
         string wherestr = rblflag.SelectedValue == "2" ? "desc" : "";
         string sql = "select top " +PageSize +" * from (select row_number()over(order by t2.F_Start desc,t2.F_EmergencyID desc) as rownum, t2.*,t3.F_Name from (" +
-                     "select distinct t0.F_EmergencyID,F_Title,F_Start,case when t0.F_FinishTime is null then '' else '1' end as flag from OA_Emergency t0 left join OA_Emprecord t1 on t0.F_EmergencyID=t1.F_EmergencyID"+
+                     "select distinct t0.F_EmergencyID,F_Title,F_Start,F_EmergencyGradeId,case when t0.F_FinishTime is null then '' else '1' end as flag from OA_Emergency t0 left join OA_Emprecord t1 on t0.F_EmergencyID=t1.F_EmergencyID"+
                      " where t0.F_IsDelete=0" + sqlstr + ") t2 left join OA_EmergencyGrade t3 on t2.F_EmergencyGradeId=t3.F_EmergencyGradeId) b where rownum>" + PageSize * Convert.ToInt32(CurPage.Value) +
-                     " order by rownum desc,F_Start " + wherestr+ " ,F_EmergencyID " + wherestr + "";
+                     " order by rownum,F_Start " + wherestr+ " ,F_EmergencyID " + wherestr + "";
         DataTable dt = MyDll.Func.GetDataTable(sql);
         return dt;
     }
@@ -154,7 +154,7 @@ public partial class Schedule_ScheduleList : BasePage, System.Web.SessionState.I
         }
         if (ChooseDate1.DateDetail != "")
         {
-            sql += " and t0.F_StartTime>'" + SqlDate(ChooseDate1.DateDetail) + " 00:00:00.000'";
+            sql += " and t0.F_StartTime>='" + SqlDate(ChooseDate1.DateDetail) + " 00:00:00.000'";
         }
         if (ChooseDate2.DateDetail != "")
         {
@@ -198,7 +198,7 @@ public partial class Schedule_ScheduleList : BasePage, System.Web.SessionState.I
         }
         else
         {
-            sql += " and t1.F_UserId=" + BaseBN.Decrypt(Request.Cookies.Get("CookiesEmpNumber").Value);
+            sql += " and t1.F_UserId=" + BaseBN.Decrypt(Request.Cookies.Get("sapZh1b").Value);
         }
         sql += ")" + " t2 ";
         DataTable dt = MyDll.Func.GetDataTable(sql);
@@ -330,7 +330,7 @@ public partial class Schedule_ScheduleList : BasePage, System.Web.SessionState.I
     {
         get
         {
-            return Convert.ToInt32(BaseBN.Decrypt(Request.Cookies.Get("CookiesSP").Value));
+            return Convert.ToInt32(BaseBN.Decrypt(Request.Cookies.Get("sapm8Kv").Value));
         }
     }
 
@@ -374,7 +374,7 @@ public partial class Schedule_ScheduleList : BasePage, System.Web.SessionState.I
                 }
             }
             e.Row.Cells[2].Text = e.Row.Cells[2].Text + bt.GetDateDescribe(e.Row.Cells[2].Text);
-            (e.Row.FindControl("HyperLink1") as  HyperLink).Attributes["href"] = "ScheduleForm.aspx?iscontinue=0&FormType=SearchShceduleDetails&EmeNumber=" + BaseBN.Encrypt(e.Row.Cells[0].Text) + "&ProType=0";
+            (e.Row.FindControl("HyperLink1") as  HyperLink).Attributes["href"] = "ScheduleView.aspx?iscontinue=0&FormType=SearchShceduleDetails&id=" + BaseBN.Encrypt(e.Row.Cells[0].Text) + "&ProType=0";
         }
     }
     /// <summary>
