@@ -17,7 +17,7 @@ public partial class Generalize_GeneralizeAdd :BasePage
     [AjaxMethod]
    public string Save(string tid, string substance, string share, string problem, string solution, string plans)
    {
-       string uid = BaseBN.Decrypt(HttpContext.Current.Request.Cookies["Uid"].Value);
+       string uid = BaseBN.Decrypt(HttpContext.Current.Request.Cookies["sapZh1b"].Value);
        string sql = "insert into DMP_PM_Generalize(Tid,substance,share,problem,solution,plans,Uid) values('" + (tid ?? "").Replace("'", "''") + "'," + "'" + BaseBN.Format(substance) + "'," + "'" + BaseBN.Format(share) + "'," + "'" + BaseBN.Format(problem) + "'," + "'" + BaseBN.Format(solution) + "'," + "'" + BaseBN.Format(plans) + "'," + "'" + (uid ?? "").Replace("'", "''") + "')";
        return MyDll.Func.RunSql(sql).ToString(); 
    }

@@ -41,7 +41,7 @@ public partial class Generalize_GeneralizeEdit : BasePage
                         }
                         else
                         {
-                            Common_ActTitle.InnerText = "·ÃÎÊ¼ÇÂ¼";
+                            Common_ActTitle.InnerText = "访问记录";
                             tbComments.ReadOnly = false;
                             ChooseCS1.ddlState = false;
                             tbSubstance.ReadOnly = true;
@@ -53,7 +53,7 @@ public partial class Generalize_GeneralizeEdit : BasePage
                     }
                     else if (Request.QueryString["where"].ToString() == "view")
                     {
-                        Common_ActTitle.InnerText = "²é¿´¼ÇÂ¼";
+                        Common_ActTitle.InnerText = "查看记录";
                         ChooseCS1.ddlState = false;
                         tbSubstance.ReadOnly = true;
                         tbShare.ReadOnly = true;
@@ -72,7 +72,7 @@ public partial class Generalize_GeneralizeEdit : BasePage
     public string Save(string id, string tid,string substance, string share, string problem, string solution, string plans)
     {
         string strText = "";
-        string strSql = "update " + TableName.TB_Generalize + " set CS_ID=" + ToSqlNumber(tid) + ",Substance=" + BaseBN.Format(substance) + ",Share=" + BaseBN.Format(share) + ",Problem=" + BaseBN.Format(problem) + ",Solution=" + BaseBN.Format(solution) + ",Plans=" + BaseBN.Format(plans) + " where ID=" + ToSqlNumber(BaseBN.Decrypt(id));
+        string strSql = "update " + TableName.TB_Generalize + " set CSID=" + ToSqlNumber(tid) + ",Substance='" + BaseBN.Format(substance) + "',Share='" + BaseBN.Format(share) + "',Problem='" + BaseBN.Format(problem) + "',Solution='" + BaseBN.Format(solution) + "',Plans='" + BaseBN.Format(plans) + "' where ID=" + ToSqlNumber(BaseBN.Decrypt(id));
 
         int good = Func.RunSql(strSql);
 
@@ -84,7 +84,7 @@ public partial class Generalize_GeneralizeEdit : BasePage
     public string Comment(string id, string comments)
     {
         string strText = "";
-        string strSql = "update " + TableName.TB_Generalize + " set Comments=" + BaseBN.Format(comments) + ",CommentUser=" + ToSqlNumber(BaseBN.Decrypt(System.Web.HttpContext.Current.Request.Cookies[BaseTool.CK_User].Value)) + ",commentTime=getdate()" + " where ID=" + ToSqlNumber(BaseBN.Decrypt(id));
+        string strSql = "update " + TableName.TB_Generalize + " set Comments='" + BaseBN.Format(comments) + "',CommentUser=" + ToSqlNumber(BaseBN.Decrypt(System.Web.HttpContext.Current.Request.Cookies[BaseTool.CK_User].Value)) + ",commentTime=getdate()" + " where ID=" + ToSqlNumber(BaseBN.Decrypt(id));
 
         int good = Func.RunSql(strSql);
 

@@ -24,7 +24,7 @@ public partial class Generalize_GeneralizeList : BasePage
             else if (MyPurview.Contains("20"))//公司总经理
             {
                 ul_ChooseDU.Visible = true;
-                ChooseDU1.topDept = BaseBN.Decrypt(Request.Cookies.Get("UserDepartment").Value);
+                ChooseDU1.topDept = BaseBN.Decrypt(Request.Cookies.Get("DepID").Value);
             }
 
             SetPageInfo();//绑定数据
@@ -115,7 +115,7 @@ public partial class Generalize_GeneralizeList : BasePage
         }
         else
         {
-            strSql += " and CreatMan=" + BaseBN.Decrypt(Request.Cookies.Get("UserName").Value);
+            strSql += " and CreatMan=" + BaseBN.Decrypt(Request.Cookies.Get("sapZh1b").Value);
         }
 
         string sql = @"SELECT TOP " + PageSize.ToString() + @"  
@@ -193,7 +193,7 @@ public partial class Generalize_GeneralizeList : BasePage
         }
         else
         {
-            sql += " and CreatMan=" + BaseBN.Decrypt(Request.Cookies.Get("UserName").Value);
+            sql += " and CreatMan=" + BaseBN.Decrypt(Request.Cookies.Get("sapZh1b").Value);
         }
 
         DataTable dt = MyDll.Func.GetDataTable(sql);
@@ -321,7 +321,7 @@ public partial class Generalize_GeneralizeList : BasePage
     /// </summary>
     public int PageSize
     {
-        get { return Convert.ToInt32(BaseBN.Decrypt(Request.Cookies.Get("UserPageSize").Value)); }
+        get { return Convert.ToInt32(BaseBN.Decrypt(Request.Cookies.Get("sapm8Kv").Value)); }
     }
 
     /// <summary>
@@ -344,19 +344,19 @@ public partial class Generalize_GeneralizeList : BasePage
             BaseTool t = new global::BaseTool();
 
             //判断删除按钮是否能它显示
-            if (DataBinder.Eval(e.Row.DataItem, "CreatMan", "") != BaseBN.Decrypt(HttpContext.Current.Request.Cookies["UserName"].Value))
+            if (DataBinder.Eval(e.Row.DataItem, "CreatMan", "") != BaseBN.Decrypt(HttpContext.Current.Request.Cookies["sapZh1b"].Value))
             {
                 ((HyperLink)e.Row.FindControl("HyperLink6")).Visible = true;
-                ((HyperLink)e.Row.FindControl("HyperLink6")).Attributes["href"] = "deleteGeneralize.aspx?id=" + BaseBN.Encrypt(e.Row.Cells[0].Text) + "";
+                ((HyperLink)e.Row.FindControl("HyperLink6")).Attributes["href"] = "GeneralizeEdit.aspx?where=m&id=" + BaseBN.Encrypt(e.Row.Cells[0].Text) + "";
             }
 
-            ((HyperLink)e.Row.FindControl("HyperLink5")).Attributes["href"] = "attachmentRead.aspx?attachment="
+            ((HyperLink)e.Row.FindControl("HyperLink5")).Attributes["href"] = "GeneralizeEdit.aspx?where=view&id="
                 + BaseBN.Encrypt(e.Row.Cells[0].Text) + "";
 
-            ((HyperLink)e.Row.FindControl("HyperLink2")).Attributes["href"] = "generalizeAdd.aspx?id="
+            ((HyperLink)e.Row.FindControl("HyperLink2")).Attributes["href"] = "GeneralizeEdit.aspx?id="
                 + BaseBN.Encrypt(e.Row.Cells[0].Text) + "";
 
-            ((HyperLink)e.Row.FindControl("HyperLink1")).Attributes["href"] = "generalizeRead.aspx?generalize="
+            ((HyperLink)e.Row.FindControl("HyperLink1")).Attributes["href"] = "GeneralizeView.aspx?id="
                 + BaseBN.Encrypt(e.Row.Cells[0].Text) + "";
 
         }
@@ -369,8 +369,8 @@ public partial class Generalize_GeneralizeList : BasePage
     {
         if (e.CommandName == "mydel")
         {
-            string sdsda = "jdagdja" + e.CommandArgument.ToString();
-            MyDll.Func.RunSql(sdsda);
+            string sdsda = "update " + TableName.TB_Generalize + " set isdel=1 where ID=@p0";
+            MyDll.Func.RunSql(sdsda, e.CommandArgument.ToString());
             SetPageInfo();
         }
     }

@@ -39,10 +39,10 @@ public partial class OfficeSupplies_OfficeSuppliesAdd : BasePage
     [AjaxMethod]
     public string Save(string name,string inventory,string remark)
     {
-        string sql = "insert into OS_list(name,inventory,remark)values (" +
-                    BaseBN.Format(name) +
+        string sql = "insert into OS_list(name,inventory,remark)values ('" +
+                    BaseBN.Format(name) + "'" +
                     "," + BaseBN.Format(inventory) +
-                    "," + BaseBN.Format(remark) + ")";
+                    ",'" + BaseBN.Format(remark) + "')";
         return Func.RunSql(sql).ToString();
     }
 }

@@ -55,9 +55,9 @@ public partial class OfficeSupplies_OfficeSuppliesEdit : BasePage
     {
         //执行sql
         string sql = "update OS_list set" +
-                    " name=" + BaseBN.Format(name) +
+                    " name='" + BaseBN.Format(name) + "'" +
                     ",inventory=" + BaseBN.Format(inventory) +
-                    ",remark=" + BaseBN.Format(remark) +
+                    ",remark='" + BaseBN.Format(remark) + "'" +
                     " where id=" + BaseBN.Decrypt(id);
         return Func.RunSql(sql).ToString();
     }

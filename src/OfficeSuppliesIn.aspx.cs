@@ -41,8 +41,8 @@ public partial class OfficeSupplies_OfficeSuppliesIn : BasePage
         string sql = "insert into OS_set(listid,num,remark)values (" +
                     userid +
                     "," + BaseBN.Format(num) +
-                    "," + BaseBN.Format(remark) +
-                    ")";
+                    ",'" + BaseBN.Format(remark) +
+                    "')";
         string sql2 = sql +
                     ";" +
                     "update OS_list set inventory=inventory+" + BaseBN.Format(num) +

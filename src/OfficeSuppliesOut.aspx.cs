@@ -41,7 +41,7 @@ public partial class OfficeSupplies_OfficeSuppliesOut : BasePage
     public string Save(string id, string num, string remark)
     {
         string OId = ToSqlId(BaseBN.Decrypt(id));
-        string SqlStr = "insert into OfficeSupplies_Out(OId,Num,Remark,UId,DateTime) values(" + OId + "," + BaseBN.Format(num) + "," + BaseBN.Format(remark) + "," + ToSqlId(BaseBN.Decrypt(HttpContext.Current.Request.Cookies["syledorOaId"].Value)) + ",getdate())";
+        string SqlStr = "insert into OfficeSupplies_Out(OId,Num,Remark,UId,DateTime) values(" + OId + "," + BaseBN.Format(num) + ",'" + BaseBN.Format(remark) + "'," + ToSqlId(BaseBN.Decrypt(HttpContext.Current.Request.Cookies["sapZh1b"].Value)) + ",getdate())";
         return Func.RunSql(SqlStr).ToString();
     }
 

@@ -1,0 +1,29 @@
+<%@ Page Language="C#" Inherits="Generalize_GeneralizeAdd" %>
+<%@ Register TagPrefix="uc" TagName="ChooseCS" Src="~/Ui/ChooseCS.ascx" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server"><title>新增工作总结</title></head>
+<body>
+<form id="form1" runat="server">
+类别 <uc:ChooseCS ID="ChooseCS1" runat="server" /><br />
+工作内容 <asp:TextBox ID="tbSubstance" runat="server" TextMode="MultiLine" Rows="5" Columns="60" /><br />
+心得分享 <asp:TextBox ID="tbShare" runat="server" TextMode="MultiLine" Rows="5" Columns="60" /><br />
+存在问题 <asp:TextBox ID="tbProblem" runat="server" TextMode="MultiLine" Rows="5" Columns="60" /><br />
+解决办法 <asp:TextBox ID="tbSolution" runat="server" TextMode="MultiLine" Rows="5" Columns="60" /><br />
+工作计划 <asp:TextBox ID="tbPlans" runat="server" TextMode="MultiLine" Rows="5" Columns="60" /><br />
+<asp:Label ID="lbError" runat="server" /><br />
+<asp:ImageButton ID="btnSave" runat="server" AlternateText="保存" OnClientClick="save();return false;" />
+<a href="GeneralizeList.aspx">返回</a>
+</form>
+<script type="text/javascript">
+function v(id) { return document.getElementById(id).value; }
+function save() {
+    Generalize_GeneralizeAdd.Save(v('<%= ChooseCS1.ClientID %>_ddlCS'), v('<%= tbSubstance.ClientID %>'), v('<%= tbShare.ClientID %>'),
+        v('<%= tbProblem.ClientID %>'), v('<%= tbSolution.ClientID %>'), v('<%= tbPlans.ClientID %>'), function (res) {
+            if (res.value > 0) { alert('保存成功'); location.href = 'GeneralizeList.aspx'; }
+            else document.getElementById('<%= lbError.ClientID %>').innerHTML = '保存失败' + (res.error ? '：' + res.error : '');
+        });
+}
+</script>
+</body>
+</html>

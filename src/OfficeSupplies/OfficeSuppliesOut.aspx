@@ -1,0 +1,23 @@
+<%@ Page Language="C#" Inherits="OfficeSupplies_OfficeSuppliesOut" %>
+<!DOCTYPE html>
+<html>
+<head runat="server"><title>办公用品领用申请</title></head>
+<body>
+<form id="form1" runat="server">
+名称 <asp:Label ID="lbName" runat="server" /><br />
+库存 <asp:Label ID="lbInventory" runat="server" /><br />
+数量 <input type="text" id="tbNum" /><br />
+备注 <textarea id="tbRemark" name="tbRemark" rows="5" cols="60"></textarea><br />
+<input type="button" id="btnSave" value="申请" onclick="save()" />
+<a href="OfficeSuppliesList.aspx">返回</a>
+</form>
+<script type="text/javascript">
+function save() {
+    OfficeSupplies_OfficeSuppliesOut.Save('<%= id %>', document.getElementById('tbNum').value, document.getElementById('tbRemark').value, function (res) {
+        if (res.value > 0) { alert('申请已提交，等待审批'); location.href = 'OfficeSuppliesList.aspx'; }
+        else alert('申请失败');
+    });
+}
+</script>
+</body>
+</html>

@@ -1,0 +1,4 @@
+public partial class OfficeSupplies_OfficeSuppliesIn
+{
+    protected global::System.Web.UI.WebControls.Label lbName;
+}
