@@ -54,13 +54,13 @@ public partial class Meeting_MeetingEdit : BasePage
 				if (MyPurview.Contains("Auditor"))
 				{
 					BaseTool bt = new BaseTool();
-					if (!bt.DepHasUser(BaseBN.Decrypt(Request.Cookies["Name"].Value), dt.Rows[0]["Applicant"].ToString()))
-						Response.Redirect("Error.aspx");
+					if (!bt.DepHasUser(BaseBN.Decrypt(Request.Cookies["DepID"].Value), dt.Rows[0]["Applicant"].ToString()))
+						Response.Redirect("/Error.aspx");
 				}
 				else
 				{
-					if (dt.Rows[0]["Applicant"].ToString() != BaseBN.Decrypt(Request.Cookies["Name"].Value))
-						Response.Redirect("Error.aspx");
+					if (dt.Rows[0]["Applicant"].ToString() != BaseBN.Decrypt(Request.Cookies["sapZh1b"].Value))
+						Response.Redirect("/Error.aspx");
 				}
 			}
 			tbName.Text = dt.Rows[0]["Name"].ToString();
@@ -106,7 +106,7 @@ public partial class Meeting_MeetingEdit : BasePage
 				{
 					if (arr[i] != "")
 					{
-						string aVal = "../Common/DownLoad.aspx?Name=" + arr[i].Split('~')[0];
+						string aVal = arr[i].Split('~')[0];
 						string aTxt = arr[i].Split('~')[1];
 						string gf = arr[i];
 						div_filelist.InnerHtml += "<div class='fileList'><a href=\"" + aVal + "\" target=\"_blank\">" + aTxt + "</a><input name=\"DeleteAttachment\" id=\"div_" + aVal + "\" onclick=\"deleteObj(this, '" + gf + "', event)\" type=\"button\" value=\"删除\" /></div>";
@@ -128,7 +128,7 @@ public partial class Meeting_MeetingEdit : BasePage
 	[AjaxMethod()]
 	public string ClearFile(string name)
 	{
-		string baseDir = System.IO.Path.GetFullPath(Server.MapPath("~/Common/Upload/"));
+		string baseDir = System.IO.Path.GetFullPath(Server.MapPath("~/upload/"));
 		if (!baseDir.EndsWith(System.IO.Path.DirectorySeparatorChar.ToString()))
 			baseDir += System.IO.Path.DirectorySeparatorChar;
 		string path = System.IO.Path.GetFullPath(System.IO.Path.Combine(baseDir, name + ""));
@@ -149,7 +149,7 @@ public partial class Meeting_MeetingEdit : BasePage
 	[AjaxMethod()]
 	public string SaveFile(string id, string attachment)
 	{
-		string sql = "UPDATE SMeeting SET Attachment=" + BaseBN.Format(attachment) + " WHERE ID =" + BaseBN.Decrypt(id);
+		string sql = "UPDATE SMeeting SET Attachment='" + BaseBN.Format(attachment) + "' WHERE ID =" + BaseBN.Decrypt(id);
 		return Func.RunSql(sql).ToString();
 	}
 	#endregion
@@ -171,15 +171,15 @@ public partial class Meeting_MeetingEdit : BasePage
 	[AjaxMethod()]
 	public string Save(string id, string name, string involved, string stime, string place, string timel, string remark, string attachment)
 	{
-		stime = stime == "" ? "Null" : "to_date(" + BaseBN.Format(stime) + ", 'yyyy-mm-dd HH24:MI:SS')";
+		stime = stime == "" ? "Null" : "to_date('" + BaseBN.Format(stime) + "', 'yyyy-mm-dd HH24:MI:SS')";
 		string sql = "UPDATE SMeeting SET"
-				   + " Name=" + BaseBN.Format(name)
-				   + ",Involved=" + BaseBN.Format(involved)
+				   + " Name='" + BaseBN.Format(name) + "'"
+				   + ",Involved='" + BaseBN.Format(involved) + "'"
 				   + ",STime=" + stime
-				   + ",Place=" + BaseBN.Format(place)
-				   + ",TimeL=" + BaseBN.Format(timel)
-				   + ",Remark=" + BaseBN.Format(remark)
-				   + ",Attachment=" + BaseBN.Format(attachment)
+				   + ",Place='" + BaseBN.Format(place) + "'"
+				   + ",TimeL='" + BaseBN.Format(timel) + "'"
+				   + ",Remark='" + BaseBN.Format(remark) + "'"
+				   + ",Attachment='" + BaseBN.Format(attachment) + "'"
 				   + " WHERE ID=" + BaseBN.Decrypt(id);
 		return Func.RunSql(sql).ToString();
 	}

@@ -61,7 +61,7 @@ public partial class Meeting_MeetingView : BasePage
 				for (int i = 0; i < arr.Length; i++)
 				{
 					if (arr[i] != "")
-						lbAttachment.Text += "<a href=\"../Common/DownLoad.aspx?Name=" + arr[i] + "\">" + arr[i].Split('~')[1] + "</a>";
+						lbAttachment.Text += "<a href=\"" + arr[i].Split('~')[0] + "\">" + arr[i].Split('~')[1] + "</a>";
 				}
 			}
 		}

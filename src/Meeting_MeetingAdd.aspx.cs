@@ -70,19 +70,19 @@ public class Meeting_MeetingAdd : BasePage
     {
         stime = stime == "" ? ConstV.NOW : ConstV.quotation + BaseBN.Format(stime) + ConstV.quotation;
         string sql = ConstV.epp_meeting_houml;
-        sql = sql + BaseBN.Format(name);//会议名称
+        sql = sql + ConstV.quotation + BaseBN.Format(name) + ConstV.quotation;//会议名称
         sql = sql + ConstV.comma;
-        sql = sql + BaseBN.Format(involved);//与会人员
+        sql = sql + ConstV.quotation + BaseBN.Format(involved) + ConstV.quotation;//与会人员
         sql = sql + ConstV.comma;
         sql = sql + stime;//开始时间
         sql = sql + ConstV.comma;
-        sql = sql + BaseBN.Format(place);//会议地点
+        sql = sql + ConstV.quotation + BaseBN.Format(place) + ConstV.quotation;//会议地点
         sql = sql + ConstV.comma;
-        sql = sql + BaseBN.Format(timel);//会议时长
+        sql = sql + ConstV.quotation + BaseBN.Format(timel) + ConstV.quotation;//会议时长
         sql = sql + ConstV.comma;
-        sql = sql + BaseBN.Format(remark);//会议内容
+        sql = sql + ConstV.quotation + BaseBN.Format(remark) + ConstV.quotation;//会议内容
         sql = sql + ConstV.comma;
-        sql = sql + BaseBN.Format(attachment);//会议附件
+        sql = sql + ConstV.quotation + BaseBN.Format(attachment) + ConstV.quotation;//会议附件
         sql = sql + ConstV.comma;
         sql = sql + BaseBN.Decrypt(HttpContext.Current.Request.Cookies[ConstV.UserID].Value);
         sql = sql + ConstV.End;

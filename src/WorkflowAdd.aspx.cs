@@ -38,7 +38,7 @@ public partial class Workflow_WorkflowAdd : BasePage
         {
             enable = "false";
         }
-        string strSql = "insert into " + TableName.TB_Workflow + "(T_ID,Name,Remark,Attachment,CreateUser,CreateTime,Enable)values(" + ToSqlNumber(tid) + "," + BaseBN.Format(name) + "," + BaseBN.Format(remark) + "," + BaseBN.Format(attachment) + "," + ToSqlNumber(BaseBN.Decrypt(HttpContext.Current.Request.Cookies[BaseTool.CK_User].Value)) + ",getdate(),"+enable+")";
+        string strSql = "insert into " + TableName.TB_Workflow + "(T_ID,Name,Remark,Attachment,CreateUser,CreateTime,Enable)values(" + ToSqlNumber(tid) + ",'" + BaseBN.Format(name) + "','" + BaseBN.Format(remark) + "','" + BaseBN.Format(attachment) + "'," + ToSqlNumber(BaseBN.Decrypt(HttpContext.Current.Request.Cookies[BaseTool.CK_User].Value)) + ",getdate(),"+enable+")";
        
         int good = Func.RunSql(strSql);
         

@@ -54,7 +54,7 @@ public partial class Workflow_WorkflowView : BasePage
                 {
                     if (list[i] != "")
                     {
-                        lbAttachment.Text = lbAttachment.Text + "<div class=\"attach-div\"><a href=\"../../" + list[i] + "\">" + list[i].Split('~')[1] + "</a></div>";
+                        lbAttachment.Text = lbAttachment.Text + "<div class=\"attach-div\"><a href=\"" + list[i].Split('~')[0] + "\">" + list[i].Split('~')[1] + "</a></div>";
                     }
                 }
             }
