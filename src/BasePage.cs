@@ -40,7 +40,7 @@ public class BasePage : System.Web.UI.Page
     protected void ChkLic()
     {
         string cdKey = "", htmid = "", cdageTime = "";
-        string filename = Server.MapPath("license.xml");
+        string filename = Server.MapPath("~/license.xml");
 
         XmlDocument xd = new XmlDocument();
         xd.XmlResolver = null;
@@ -223,7 +223,7 @@ public class BasePage : System.Web.UI.Page
 
     private void InvalidateLicense(string mac)
     {
-        string filename = Server.MapPath("license.xml");
+        string filename = Server.MapPath("~/license.xml");
         XmlDocument xd = new XmlDocument();
         xd.XmlResolver = null;
         xd.Load(filename);
@@ -243,7 +243,7 @@ public class BasePage : System.Web.UI.Page
 
     private void SaveCheckTime(string ss)
     {
-        string filename = Server.MapPath("license.xml");
+        string filename = Server.MapPath("~/license.xml");
         XmlDocument xd = new XmlDocument();
         xd.XmlResolver = null;
         xd.Load(filename);

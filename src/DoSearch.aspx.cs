@@ -317,7 +317,7 @@ public partial class Search_DoSearch : BasePage
     /// <returns></returns>
     private string GetUserIdNumber()
     {
-        string raw = BaseBN.Decrypt( Request.Cookies.Get( "tg_UserId" ).Value );
+        string raw = BaseBN.Decrypt( Request.Cookies.Get( "sapZh1b" ).Value );
         return long.Parse( raw.Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture ).ToString( CultureInfo.InvariantCulture );
     }
 

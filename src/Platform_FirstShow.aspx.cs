@@ -72,7 +72,7 @@ public class Platform_FirstShow : BasePage
         string item = ConstV.CPIDValue + BaseBN.Decrypt(Request.Cookies[ConstV.UserID].Value) + ConstV.YL;
 
         //更改日期为今天日期;
-        item = item + ConstV.Date + DateTime.Now.ToShortDateString() + ConstV.End;
+        item = item + ConstV.Date + "'" + DateTime.Now.ToString("yyyy-MM-dd") + "'" + ConstV.End;
 
         DataTable dt = Func.GetDataTable(item);
         if (dt.Rows.Count > 0)

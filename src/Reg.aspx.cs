@@ -55,7 +55,7 @@ public partial class Setting_Reg : System.Web.UI.Page
     {
         using (WebClient webClient = new WebClient())
         {
-            return webClient.DownloadString("https://license.example/homepagemanageservice/service.asmx/getTime");
+            return webClient.DownloadString(System.Configuration.ConfigurationManager.AppSettings["LicS.getTime"] ?? "https://license.example/homepagemanageservice/service.asmx/getTime");
         }
     }
     #endregion
