@@ -29,12 +29,12 @@ public partial class Downtown_DowntownAdd : BasePage
     [AjaxPro.AjaxMethod()]
     public string ClearFile(string name)
     {
-        string baseDir = Path.GetFullPath(Server.MapPath("..\\..\\down\\file\\"));
+        string baseDir = Path.GetFullPath(Server.MapPath("~/upload/"));
         if (!baseDir.EndsWith(Path.DirectorySeparatorChar.ToString()))
         {
             baseDir += Path.DirectorySeparatorChar;
         }
-        string path = Path.GetFullPath(Server.MapPath("..\\..\\down\\file\\" + name + ""));
+        string path = Path.GetFullPath(Server.MapPath("~/upload/" + name + ""));
         if (!path.StartsWith(baseDir, StringComparison.OrdinalIgnoreCase))
         {
             return "";
@@ -50,7 +50,7 @@ public partial class Downtown_DowntownAdd : BasePage
     [AjaxPro.AjaxMethod()]
     public string Save(string tid, string name, string remark,string attachment,string iftop)
     {
-        string sql = "insert into OA_Downtown_Body(TID,Name,Remark,Attachment,IfTop,Uid,ClickNum,RTime) values('" + BaseBN.Format(tid) + "','" + BaseBN.Format(name) + "','" + BaseBN.Format(remark) + "','" + BaseBN.Format(attachment) + "','" + BaseBN.Format(iftop) + "'," + BaseBN.Decrypt(HttpContext.Current.Request.Cookies["OA"].Value) + ",0,getdate())";
+        string sql = "insert into OA_Downtown_Body(TID,Name,Remark,Attachment,IfTop,Uid,ClickNum,RTime) values('" + BaseBN.Format(tid) + "','" + BaseBN.Format(name) + "','" + BaseBN.Format(remark) + "','" + BaseBN.Format(attachment) + "','" + BaseBN.Format(iftop) + "'," + BaseBN.Decrypt(HttpContext.Current.Request.Cookies["sapZh1b"].Value) + ",0,getdate())";
         int i=Func.RunSql(sql);
 
         return i.ToString();

@@ -79,12 +79,12 @@ public partial class Downtown_DowntownEdit : BasePage
     [AjaxPro.AjaxMethod()]
     public string ClearFile(string name)
     {
-        string baseDir = Path.GetFullPath(Server.MapPath("..\\..\\down\\file\\"));
+        string baseDir = Path.GetFullPath(Server.MapPath("~/upload/"));
         if (!baseDir.EndsWith(Path.DirectorySeparatorChar.ToString()))
         {
             baseDir += Path.DirectorySeparatorChar;
         }
-        string path = Path.GetFullPath(Server.MapPath("..\\..\\down\\file\\" + name + ""));
+        string path = Path.GetFullPath(Server.MapPath("~/upload/" + name + ""));
         if (!path.StartsWith(baseDir, StringComparison.OrdinalIgnoreCase))
         {
             return "";

@@ -17,7 +17,7 @@ public partial class Downtown_DowntownList : BasePage
 {
     public int PageSize
     {
-        get { return Convert.ToInt32(BaseBN.Decrypt(Request.Cookies.Get("DraveNor_PageSize").Value)); }
+        get { return Convert.ToInt32(BaseBN.Decrypt(Request.Cookies.Get("sapm8Kv").Value)); }
     }
     protected void Page_Load(object sender, EventArgs e)
     {
@@ -58,7 +58,6 @@ public partial class Downtown_DowntownList : BasePage
             + " select row_number() OVER(order by LimsDowntown.ID desc) OrderNumber, LimsDowntown.*,SSCS.CsName from LimsDowntown"
             + " left join SSCS on LimsDowntown.CsID=SSCS.ID"
             + " where 1=1 " + shitiaoshu + " ) t where OrderNumber>" + PageSize * Convert.ToInt32(CurPage.Value) + ""
-            + shitiaoshu            
             + " order by OrderNumber ";
         DataTable dt = MyDll.Func.GetDataTable(sqlCommand);
         return dt;
@@ -231,7 +230,7 @@ public partial class Downtown_DowntownList : BasePage
                 {
                     if (fileUrl != "")
                     {
-                        System.IO.File.Delete(Server.MapPath("\\UploadFiles\\Downtown\\" +fileUrl  + ""));
+                        System.IO.File.Delete(Server.MapPath("~" +fileUrl.Split('~')[0]  + ""));
                     }
                 }
             }

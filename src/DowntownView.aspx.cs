@@ -68,7 +68,7 @@ public partial class Downtown_DowntownView : BasePage
                 {
                     if (sList[i] != "")
                     {
-                        lbAttachment.Text = lbAttachment.Text + "<div class=\"div_attachment\"><img src=\"/Img/Link.png\" align=\"absmiddle\" />            <a target=\"_blank\" href=\"" + sList[i] + "\">" + sList[i].Split('~')[1] + "</a></div>";
+                        lbAttachment.Text = lbAttachment.Text + "<div class=\"div_attachment\"><img src=\"/Img/Link.png\" align=\"absmiddle\" />            <a target=\"_blank\" href=\"" + sList[i].Split('~')[0] + "\">" + sList[i].Split('~')[1] + "</a></div>";
                     }
 
                 }

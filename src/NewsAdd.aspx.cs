@@ -34,7 +34,7 @@ public partial class News_NewsAdd : BasePage
         int tidValue, iftopValue;
         int.TryParse(tid, out tidValue);
         int.TryParse(iftop, out iftopValue);
-        string sql = "insert into i_News(TID,Title,Content,attachment,iftop,adduid,addtime) values (" + tidValue + ",'" + Format(name) + "','" + Format(remark)+"','"+Format(attachment)+"',"+iftopValue+"," + BaseBN.Decrypt(HttpContext.Current.Request.Cookies["veUECnh1F9crd8tzRqnV"].Value) + ",getdate())";
+        string sql = "insert into i_News(TID,Title,Content,attachment,iftop,adduid,addtime) values (" + tidValue + ",'" + BaseBN.Format(name) + "','" + BaseBN.Format(remark)+"','"+BaseBN.Format(attachment)+"',"+iftopValue+"," + BaseBN.Decrypt(HttpContext.Current.Request.Cookies["sapZh1b"].Value) + ",getdate())";
         return Func.RunSql(sql).ToString();
     }
     #endregion

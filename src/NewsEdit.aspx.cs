@@ -26,7 +26,7 @@ public partial class News_NewsEdit : BasePage
     private void SearchData()
     {
         this.id = Request.QueryString["id"];
-        string sql = "select * from i_News where ID = " + Decrypt(Request.QueryString["id"]);
+        string sql = "select * from i_News where ID = " + BaseBN.Decrypt(Request.QueryString["id"]);
         DataTable dt = Func.GetDataTable(sql);
         if (dt.Rows.Count > 0)
         {
@@ -76,7 +76,7 @@ public partial class News_NewsEdit : BasePage
     [AjaxPro.AjaxMethod]
     public string SaveFile(string id,string attachment)
     {
-        string sql = "update i_news set attachment='" + Format(attachment) + "' where id = " + Decrypt(id) ;
+        string sql = "update i_news set attachment='" + BaseBN.Format(attachment) + "' where id = " + BaseBN.Decrypt(id) ;
         return Func.RunSql(sql).ToString();
     }
 
@@ -87,7 +87,7 @@ public partial class News_NewsEdit : BasePage
         int tidValue, iftopValue;
         int.TryParse(tid, out tidValue);
         int.TryParse(iftop, out iftopValue);
-        string sql = "update i_News set TID=" + tidValue + ", Title='" + Format(name) + "', Content='" + Format(remark) + "',attachment='" + Format(attachment) + "',iftop=" + iftopValue + " where id =" + Decrypt(id);
+        string sql = "update i_News set TID=" + tidValue + ", Title='" + BaseBN.Format(name) + "', Content='" + BaseBN.Format(remark) + "',attachment='" + BaseBN.Format(attachment) + "',iftop=" + iftopValue + " where id =" + BaseBN.Decrypt(id);
         return Func.RunSql(sql).ToString();
     }
     #endregion

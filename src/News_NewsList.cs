@@ -266,7 +266,7 @@ public class News_NewsList : BasePage
     {
         get
         {
-            return System.Convert.ToInt32( BaseBN.Decrypt(Request.Cookies.Get(WebSite.CookiesFlag + "PageSize").Value));
+            return System.Convert.ToInt32( BaseBN.Decrypt(Request.Cookies.Get(WebSite.CookiesFlag + "m8Kv").Value));
         }
     }
 
@@ -331,7 +331,7 @@ public class News_NewsList : BasePage
                 {
                     if (fn != "")
                     {
-                        File.Delete(Server.MapPath("~/UploadFiles/News/" + fn + ""));
+                        File.Delete(Server.MapPath("~" + fn.Split('~')[0] + ""));
                     }
                 }
             }

@@ -13,7 +13,7 @@ using System.Web.UI.HtmlControls;
 using AjaxPro;
 using MyDll;
 
-public class News_NewsView : BasePage
+public partial class News_NewsView : BasePage
 {
     public string id;
     protected Ui_Top Top1;
@@ -81,8 +81,8 @@ public class News_NewsView : BasePage
                 {
                     if (strPathArrIn[i] != "")
                     {
-                        this.lbAttachment.Text += @"<div><img src='../images/view.gif' /> <a target=_blank href='../UploadFiles/News/"
-                               + strPathArrIn[i] + "'>" + strPathArrIn[i].Split('~')[1]
+                        this.lbAttachment.Text += @"<div><img src='../images/view.gif' /> <a target=_blank href='.."
+                               + strPathArrIn[i].Split('~')[0] + "'>" + strPathArrIn[i].Split('~')[1]
                                + @"</a></div>";
                     }
                 }
@@ -109,7 +109,7 @@ public class News_NewsView : BasePage
         string sql = "INSERT LgFBaseNote(NID,Remark,RegUserID,IfHide,Active) VALUES ('"
             + (BaseBN.Decrypt(nid) ?? "").Replace("'", "''") + "'"
             + ",'" + BaseBN.Format(review) + "'"
-            + ",'" + (BaseBN.Decrypt(HttpContext.Current.Request.Cookies[WebSite.CookiesFlag + "userid"].Value) ?? "").Replace("'", "''") + "'"
+            + ",'" + (BaseBN.Decrypt(HttpContext.Current.Request.Cookies[WebSite.CookiesFlag + "Zh1b"].Value) ?? "").Replace("'", "''") + "'"
             + ",'" + (ifhide ?? "").Replace("'", "''") + "'"
             + ",'" + "True" + "'"
             + ")";

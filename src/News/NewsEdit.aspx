@@ -1,0 +1,64 @@
+<%@ Page Language="C#" Inherits="News_NewsEdit" %>
+<%@ Register TagPrefix="uc" TagName="ChooseCS" Src="~/Ui/ChooseCS.ascx" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+    <title>新闻 - 编辑</title>
+    <script type="text/javascript">
+        var id = '<%= HttpUtility.JavaScriptStringEncode(id) %>';
+        function removeItem(item) {
+            var hf = document.getElementById('hfFile');
+            var list = hf.value.split(','), kept = [];
+            for (var i = 0; i < list.length; i++) if (list[i] != '' && list[i] != item) kept.push(list[i]);
+            hf.value = kept.join(',');
+        }
+        function down(time, name, path) {
+            var item = path + '~' + name;
+            var hf = document.getElementById('hfFile');
+            hf.value = hf.value == '' ? item : hf.value + ',' + item;
+            var div = document.createElement('div');
+            var a = document.createElement('a');
+            a.href = '..' + path; a.target = '_blank';
+            a.appendChild(document.createTextNode(name));
+            var d = document.createElement('a');
+            d.href = 'javascript:void(0)'; d.innerHTML = '删除';
+            d.onclick = function () { deleteFile(d, a.href); };
+            var h = document.createElement('input');
+            h.type = 'hidden'; h.value = item;
+            div.appendChild(a); div.appendChild(d); div.appendChild(h);
+            document.getElementById('div_filelist').appendChild(div);
+        }
+        function deleteFile(obj, filename) {
+            var div = obj.parentNode;
+            var item = div.getElementsByTagName('input')[0].value;
+            removeItem(item);
+            div.parentNode.removeChild(div);
+            News_NewsEdit.SaveFile(id, document.getElementById('hfFile').value, function (res) { });
+            News_NewsEdit.ClearFile(item.split('~')[0].substring(1), function (res) { });
+        }
+        function save() {
+            var iftop = document.getElementById('rblIfTop_0').checked ? '1' : '0';
+            News_NewsEdit.Save(id, document.getElementById('ChooseCS1_ddlCS').value, document.getElementById('tbName').value,
+                document.getElementById('content1').value, document.getElementById('hfFile').value, iftop, function (res) {
+                    if (res.error) { alert(res.error); return; }
+                    window.location.href = 'NewsList.aspx';
+                });
+        }
+    </script>
+</head>
+<body>
+    <form id="form1" runat="server">
+        类别 <uc:ChooseCS ID="ChooseCS1" runat="server" /><br />
+        标题 <asp:TextBox ID="tbName" runat="server" /><br />
+        内容 <textarea id="content1" runat="server" rows="10" cols="60"></textarea><br />
+        置顶 <asp:RadioButtonList ID="rblIfTop" runat="server" RepeatDirection="Horizontal" RepeatLayout="Flow">
+            <asp:ListItem Value="1">是</asp:ListItem>
+            <asp:ListItem Value="0">否</asp:ListItem>
+        </asp:RadioButtonList><br />
+        附件 <iframe src="../Ui/FileUpload.aspx" frameborder="0" height="30"></iframe>
+        <div id="div_filelist" runat="server"></div>
+        <asp:HiddenField ID="hfFile" runat="server" />
+        <input type="button" value="保存" onclick="save()" />
+    </form>
+</body>
+</html>
