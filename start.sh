@@ -4,7 +4,7 @@
 set -e
 here=$(cd "$(dirname "$0")" && pwd)
 run=/tmp/program-run
-mkdir -p "$run"
+mkdir -p "$run" "$here/src/upload"
 
 printf '[mysqld]\nlower_case_table_names=1\nsql_mode=""\ncharacter-set-server=utf8mb4\ncollation-server=utf8mb4_general_ci\n' > /etc/mysql/mariadb.conf.d/99-program.cnf
 if ! mysqladmin ping >/dev/null 2>&1; then
