@@ -274,7 +274,7 @@ CREATE TABLE LgFBaseNote (
 ) DEFAULT CHARSET=utf8mb4;
 
 -- 公众交流：OA_Downtown_Body 是本表；View_OA_Downtown（带类别名、作者名）和 LimsDowntown（列表、删除）是同一交流
--- SSCS（类别）在 schema.sql
+-- SSCS（类别）见上文核心部分
 DROP VIEW IF EXISTS View_OA_Downtown;
 DROP VIEW IF EXISTS LimsDowntown;
 DROP TABLE IF EXISTS OA_Downtown_Body;
@@ -514,7 +514,7 @@ SET NAMES utf8mb4;
 
 -- 全文搜索（Search/DoSearch）的数据来源：本程序有这些数据的，是其本表上的视图；没有的，是空的普通表。
 
--- 通知公告 = 新闻（LgFBaseNews，见 part-news.sql）：Txtname = 新闻编号，Txttitle = 标题
+-- 通知公告 = 新闻（LgFBaseNews，见上文新闻部分）：Txtname = 新闻编号，Txttitle = 标题
 DROP TABLE IF EXISTS pagenotice;
 CREATE OR REPLACE VIEW pagenotice AS
   SELECT CAST(id AS char) AS Txtname, Name AS Txttitle FROM LgFBaseNews;
@@ -537,7 +537,7 @@ CREATE TABLE person_join (
   Pdetail text
 ) DEFAULT CHARSET=utf8mb4;
 
--- 流程 = 工作流程（WF_Workflow，见 part-workflow.sql）：cid = 编号，ctitle = 名称，cuid/ccreateman = 创建人，
+-- 流程 = 工作流程（WF_Workflow，见上文工作流程部分）：cid = 编号，ctitle = 名称，cuid/ccreateman = 创建人，
 -- cinfo = 类别名，ccontent = 内容，cbumen = 创建人部门；wfsort 按类别名取搜索页的流程代码，其余为 0101（公文签报）
 DROP TABLE IF EXISTS wf_main;
 CREATE OR REPLACE VIEW wf_main AS
