@@ -85,31 +85,31 @@ public partial class Generalize_GeneralizeList : BasePage
         {//选择“下属业务”
             if (MyPurview.Contains("10"))//部门一把手
             {
-                if (ChooseDU1.DUuvalue != "allUser")
+                if (ChooseDU1.DUuvalue != BtnObject.AllUser)
                 {//选择特定员工
                     strSql += " and CreatMan='" + SqlText(ChooseDU1.DUuvalue) + "'";
                 }
-                else if (ChooseDU1.DUdvalue != "allDept" && ChooseDU1.DUdvalue != "")
+                else if (ChooseDU1.DUdvalue != BtnObject.AllDU && ChooseDU1.DUdvalue != "")
                 {//选择特定部门
                     BaseTool t = new global::BaseTool();
-                    strSql += " and CreatMan in " + t.GetDeptChild(ChooseDU1.DUdvalue) + "";
+                    strSql += " and CreatMan in (select F_UserId from tf_User where F_DepartmentId in (" + t.GetDeptChild(ChooseDU1.DUdvalue) + "))";
                 }
             }
             else if (MyPurview.Contains("20"))//公司总经理
             {
-                if (ChooseDU1.DUuvalue != "allUser")
+                if (ChooseDU1.DUuvalue != BtnObject.AllUser)
                 {//选择特定员工
                     strSql += " and CreatMan='" + SqlText(ChooseDU1.DUuvalue) + "'";
                 }
-                else if (ChooseDU1.DUdvalue != "allDept" && ChooseDU1.DUdvalue != "")
+                else if (ChooseDU1.DUdvalue != BtnObject.AllDU && ChooseDU1.DUdvalue != "")
                 {//选择特定部门
                     BaseTool t = new global::BaseTool();
-                    strSql += " and CreatMan in " + t.GetDeptChild(ChooseDU1.DUdvalue) + "";
+                    strSql += " and CreatMan in (select F_UserId from tf_User where F_DepartmentId in (" + t.GetDeptChild(ChooseDU1.DUdvalue) + "))";
                 }
                 else
                 {
                     BaseTool t = new global::BaseTool();
-                    strSql += " and CreatMan in " + t.GetDeptChild(ChooseDU1.topDept) + "";
+                    strSql += " and CreatMan in (select F_UserId from tf_User where F_DepartmentId in (" + t.GetDeptChild(ChooseDU1.topDept) + "))";
                 }
             }
         }
@@ -162,31 +162,31 @@ public partial class Generalize_GeneralizeList : BasePage
         {//选择“下属业务”
             if (MyPurview.Contains("10"))//部门一把手
             {
-                if (ChooseDU1.DUuvalue != "allUser")
+                if (ChooseDU1.DUuvalue != BtnObject.AllUser)
                 {//选择特定员工
                     sql += " and CreatMan='" + SqlText(ChooseDU1.DUuvalue) + "'";
                 }
-                else if (ChooseDU1.DUdvalue != "allDept" && ChooseDU1.DUdvalue != "")
+                else if (ChooseDU1.DUdvalue != BtnObject.AllDU && ChooseDU1.DUdvalue != "")
                 {//选择特定部门
                     BaseTool t = new global::BaseTool();
-                    sql += " and CreatMan in " + t.GetDeptChild(ChooseDU1.DUdvalue) + "";
+                    sql += " and CreatMan in (select F_UserId from tf_User where F_DepartmentId in (" + t.GetDeptChild(ChooseDU1.DUdvalue) + "))";
                 }
             }
             else if (MyPurview.Contains("20"))//公司总经理
             {
-                if (ChooseDU1.DUuvalue != "allUser")
+                if (ChooseDU1.DUuvalue != BtnObject.AllUser)
                 {//选择特定员工
                     sql += " and CreatMan='" + SqlText(ChooseDU1.DUuvalue) + "'";
                 }
-                else if (ChooseDU1.DUdvalue != "allDept" && ChooseDU1.DUdvalue != "")
+                else if (ChooseDU1.DUdvalue != BtnObject.AllDU && ChooseDU1.DUdvalue != "")
                 {//选择特定部门
                     BaseTool t = new global::BaseTool();
-                    sql += " and CreatMan in " + t.GetDeptChild(ChooseDU1.DUdvalue) + "";
+                    sql += " and CreatMan in (select F_UserId from tf_User where F_DepartmentId in (" + t.GetDeptChild(ChooseDU1.DUdvalue) + "))";
                 }
                 else
                 {
                     BaseTool t = new global::BaseTool();
-                    sql += " and CreatMan in " + t.GetDeptChild(ChooseDU1.topDept) + "";
+                    sql += " and CreatMan in (select F_UserId from tf_User where F_DepartmentId in (" + t.GetDeptChild(ChooseDU1.topDept) + "))";
                 }
             }
 

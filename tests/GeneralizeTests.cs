@@ -16,14 +16,22 @@ public class GeneralizeTests
         return (list, id);
     }
 
-    // 一个没有权限码的新用户（部门 1），返回其会话与 id
-    static async Task<(Site s, string uid)> NewUser(Site admin)
+    // 一个没有权限码的新用户（默认部门 1），返回其会话与 id
+    static async Task<(Site s, string uid)> NewUser(Site admin, string dept = "1")
     {
         var name = "g" + U();
-        Assert.Equal("1", await admin.Ajax("Setting_UserAdd", "Save", name, "pw", name, "0", "1", "2", "", "", ""));
-        var users = await admin.Ajax("Ui_ChooseDU", "GetUserList", 1);
+        Assert.Equal("1", await admin.Ajax("Setting_UserAdd", "Save", name, "pw", name, "0", dept, "2", "", "", ""));
+        var users = await admin.Ajax("Ui_ChooseDU", "GetUserList", int.Parse(dept));
         var uid = Regex.Match(users, "\"UserID\":(\\d+),\"U_ZName\":\"" + name + "\"").Groups[1].Value;
         return (await Site.Login(name, "pw"), uid);
+    }
+
+    // 新部门（上级 parent），返回其 id
+    static async Task<string> NewDept(Site admin, string parent)
+    {
+        var name = "d" + U();
+        Assert.Equal("1", await admin.Ajax("Setting_Department", "Add", parent, name));
+        return Regex.Match((await admin.Get("Setting/Department.aspx")).Html, @"ShowPage\('Edit','(\d+)','" + name + @"'\)").Groups[1].Value;
     }
 
     [Fact]
@@ -57,6 +65,20 @@ public class GeneralizeTests
         Assert.Contains(text, (await admin.PostBackImage(p, "btnSearch", ones)).Html);
         ones["ChooseDate1$tbDate"] = ones["ChooseDate2$tbDate"];
         Assert.DoesNotContain(text, (await admin.PostBackImage(p, "btnSearch", ones)).Html);
+        // 只选部门：该部门及其下级部门人员的总结，不含其他部门的
+        var d = await NewDept(admin, "1");
+        var parts = new List<string>();
+        foreach (var dept in new[] { d, await NewDept(admin, d), await NewDept(admin, "1") })
+        {
+            parts.Add("部门" + U());
+            await Add((await NewUser(admin, dept)).s, parts[^1]);
+        }
+        var html = (await admin.PostBackImage(await admin.Get(List), "btnSearch", new() { ["rbl_whose"] = "ones", ["ChooseDU1$ddlDept"] = d })).Html;
+        Assert.Contains(parts[0], html);
+        Assert.Contains(parts[1], html);
+        Assert.DoesNotContain(parts[2], html);
+        Assert.Contains("共 <span id=\"lbTotalCount\">2</span> 条", html);
+        Assert.Contains("<span id=\"lbTotalPage\">1</span>", html);
         var target = Regex.Match(own.Html, text + "</td>.*?__doPostBack\\(&#39;([^&]+btnDel)&#39;", RegexOptions.Singleline).Groups[1].Value;
         Assert.DoesNotContain(text, (await b.PostBack(own, target)).Html);
     }
