@@ -548,10 +548,11 @@ CREATE OR REPLACE VIEW wf_main AS
   LEFT JOIN DcUser u ON u.ID = w.CreateUser
   LEFT JOIN department d ON d.ID = u.DepID;
 
--- 人事 = 用户（DcUser）：xm = 姓名，cjdw = 部门，uid = 用户编号
+-- 人事管理：本程序没有人事档案
+DROP VIEW IF EXISTS Hr_rsgl_info;
 DROP TABLE IF EXISTS Hr_rsgl_info;
-CREATE OR REPLACE VIEW Hr_rsgl_info AS
-  SELECT u.ID AS uid, u.RealName AS xm, d.Name AS cjdw
-  FROM DcUser u
-  LEFT JOIN department d ON d.ID = u.DepID
-  WHERE u.Status = 0;
+CREATE TABLE Hr_rsgl_info (
+  uid int NOT NULL DEFAULT 0,
+  xm varchar(100) NOT NULL DEFAULT '',
+  cjdw varchar(100) NOT NULL DEFAULT ''
+) DEFAULT CHARSET=utf8mb4;

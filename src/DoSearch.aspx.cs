@@ -379,7 +379,7 @@ public partial class Search_DoSearch : BasePage
             {
 
                 case "通知公告":
-                    mylink = "../Info/pageread.aspx?type=" + getmyid;
+                    mylink = "../News/NewsView.aspx?id=" + getmyid;
                     break;
                 case "新闻租迁":
                     mylink = "../read.aspx?type=1&id=" + getmyid;
@@ -391,17 +391,17 @@ public partial class Search_DoSearch : BasePage
                     mylink = "../Personnel/rsglread.aspx?id=" + getmyid;
                     break;
                 case "公文签报":
-                    mylink = "../workflow/getwfinfo.aspx?id=" + getmyid;
+                    mylink = "../Workflow/WorkflowView.aspx?id=" + getmyid;
                     mytarget = "";
                     break;
                 case "加班申请":
-                    mylink = "../workflow/getwfinfo.aspx?id=" + getmyid;
+                    mylink = "../Workflow/WorkflowView.aspx?id=" + getmyid;
                     break;
                 case "出差申请":
-                    mylink = "../workflow/getwfinfo.aspx?id=" + getmyid;
+                    mylink = "../Workflow/WorkflowView.aspx?id=" + getmyid;
                     break;
                 case "费用报销":
-                    mylink = "../workflow/getwfinfo.aspx?id=" + getmyid;
+                    mylink = "../Workflow/WorkflowView.aspx?id=" + getmyid;
                     break;
                 default:
                     mylink = "";

@@ -55,5 +55,14 @@ public class StartTests
         Assert.Contains("第 2 / 2 页", p.Html);
         p = await s.Get("Search/DoSearch.aspx?key=" + await s.Ajax("Tool", "GetKey", "无" + tag));
         Assert.Contains("<span id=\"lbcount\">0</span>", p.Html);
+        // 结果链接打开本程序的新闻与工作流程查看页
+        Assert.Equal("1", await s.Ajax("News_NewsAdd", "Save", "1", "查" + tag + "闻", "x", "", "0"));
+        Assert.Equal("1", await s.Ajax("Workflow_WorkflowAdd", "Save", "0", "查" + tag + "流", "", "", false, "0"));
+        p = await s.Get("Search/DoSearch.aspx?key=" + await s.Ajax("Tool", "GetKey", "查" + tag));
+        foreach (var (type, title) in new[] { ("通知公告", "查" + tag + "闻"), ("公文签报", "查" + tag + "流") })
+        {
+            var link = Regex.Match(p.Html, "\\[" + type + "\\] <span[^>]*><a href=\\.\\./([^ ]+) [^>]*>" + title).Groups[1].Value;
+            Assert.Contains(title, (await s.Get(link)).Html);
+        }
     }
 }
