@@ -236,7 +236,7 @@ public partial class Search_DoSearch : BasePage
         {
             bt = new BaseTool();
             //递归查询所有下属主管
-            order = order + " and cuid in (" + bt.GetDeptChild( GetUserIdNumber() ) + ")";
+            order = order + " and cuid in (select F_UserId from tf_User where F_DepartmentId in (" + bt.GetDeptChild( BaseBN.Decrypt( Request.Cookies.Get( LbCookie.UserDU ).Value ) ) + "))";
         }
         else
         {
@@ -261,7 +261,7 @@ public partial class Search_DoSearch : BasePage
         else if ( MyPurview.Contains( "人事管理|查阅下属" ) )
         {
             bt = new BaseTool();
-            order = order + " and uid in (" + bt.GetDeptChild( GetUserIdNumber() ) + ")";
+            order = order + " and uid in (select F_UserId from tf_User where F_DepartmentId in (" + bt.GetDeptChild( BaseBN.Decrypt( Request.Cookies.Get( LbCookie.UserDU ).Value ) ) + "))";
         }
         else
         {
@@ -290,7 +290,7 @@ public partial class Search_DoSearch : BasePage
         else if ( MyPurview.Contains( "费用报销|查阅下属" ) )
         {
             bt = new BaseTool();
-            order = order + " and cuid in (" + bt.GetDeptChild( GetUserIdNumber() ) + ")";
+            order = order + " and cuid in (select F_UserId from tf_User where F_DepartmentId in (" + bt.GetDeptChild( BaseBN.Decrypt( Request.Cookies.Get( LbCookie.UserDU ).Value ) ) + "))";
         }
         else
         {

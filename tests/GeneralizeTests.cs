@@ -17,7 +17,7 @@ public class GeneralizeTests
     }
 
     // 一个没有权限码的新用户（默认部门 1），返回其会话与 id
-    static async Task<(Site s, string uid)> NewUser(Site admin, string dept = "1")
+    internal static async Task<(Site s, string uid)> NewUser(Site admin, string dept = "1")
     {
         var name = "g" + U();
         Assert.Equal("1", await admin.Ajax("Setting_UserAdd", "Save", name, "pw", name, "0", dept, "2", "", "", ""));
@@ -27,7 +27,7 @@ public class GeneralizeTests
     }
 
     // 新部门（上级 parent），返回其 id
-    static async Task<string> NewDept(Site admin, string parent)
+    internal static async Task<string> NewDept(Site admin, string parent)
     {
         var name = "d" + U();
         Assert.Equal("1", await admin.Ajax("Setting_Department", "Add", parent, name));
