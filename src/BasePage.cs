@@ -194,7 +194,7 @@ public class BasePage : System.Web.UI.Page
     protected void SetMyPurview()
     {
         long uid;
-        long.TryParse(BaseBN.Decrypt(Request.Cookies.Get("sapZh1b").Value), out uid);
+        long.TryParse(BaseBN.Decrypt(Context.Request.Cookies.Get("sapZh1b")?.Value), out uid);
         string strSql = "select * from Sys_Role where ";
         strSql = strSql + " id=(select  rid from Sys_Member where id=" +
                  uid + ")";
@@ -212,6 +212,16 @@ public class BasePage : System.Web.UI.Page
         if (!MyPurview.Contains(pur))
         {
             Response.Redirect("/Refuse.aspx", true);//无权限
+        }
+    }
+
+    //检查权限（Ajax方法不经过OnInit：先读取权限，无权限时抛出异常）
+    protected void CheckAjaxPurview(string pur)
+    {
+        SetMyPurview();
+        if (!MyPurview.Contains(pur))
+        {
+            throw new UnauthorizedAccessException("无权限");
         }
     }
 

@@ -74,6 +74,7 @@ public partial class Setting_CustomSet : BasePage
     [AjaxMethod()]
     public string Add(string type, string name)
     {
+        CheckAjaxPurview("Purpose/ApTaoZhuang");
         int typeId;
         int.TryParse(type, out typeId);
         string Inerstsql = "insert into DcCustom(Type,Name,Rank) values (" + typeId.ToString() + ",'" + BaseBN.Format(name) + "'," + GetRank(typeId.ToString()).ToString() + ")";
@@ -95,6 +96,7 @@ public partial class Setting_CustomSet : BasePage
     [AjaxMethod()]
     public string Edit(string id, string name)
     {
+        CheckAjaxPurview("Purpose/ApTaoZhuang");
         int editId;
         int.TryParse(id, out editId);
         string editsqltext = "update DcCustom set Name='" + BaseBN.Format(name) + "' where ID=" + editId.ToString();
@@ -108,6 +110,7 @@ public partial class Setting_CustomSet : BasePage
     [AjaxMethod()]
     public string Del(string id)
     {
+        CheckAjaxPurview("Purpose/ApTaoZhuang");
         int delId;
         int.TryParse(id, out delId);
         string delsqltext = "delete from DcCustom where ID=" + delId.ToString();
@@ -120,6 +123,7 @@ public partial class Setting_CustomSet : BasePage
     [AjaxMethod()]
     public string ChangeRank(string type, string id)
     {
+        CheckAjaxPurview("Purpose/ApTaoZhuang");
         string message = "TimeOut";
         string Operator = "<";
         string Paixu = "desc";

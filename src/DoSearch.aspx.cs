@@ -26,7 +26,7 @@ public partial class Search_DoSearch : BasePage
             {
                 try
                 {
-                    ViewState["key"] = BaseBN.Decrypt( Request.QueryString["key"].ToString() ).Replace( "'", "''" );
+                    ViewState["key"] = BaseBN.Decrypt( Request.QueryString["key"].ToString(), "DoSearch" ).Replace( "'", "''" );
                     
                     Getdt();
                     

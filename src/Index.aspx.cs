@@ -85,7 +85,7 @@ public partial class Index : System.Web.UI.Page
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     protected void btnLogin_Click(object sender, ImageClickEventArgs e)
     {
-        string sqltext = "select ID,UserName,RealName,Status,tbNum,DepID from DcUser where UserName='" + BaseBN.Format(tbUserName.Text) + "' and password='" + BaseBN.MD5Encrypt(BaseBN.Format(tbPassword.Text)) + "'";
+        string sqltext = "select ID,UserName,RealName,Status,tbNum,DepID from DcUser where UserName='" + BaseBN.Format(tbUserName.Text) + "' and password='" + BaseBN.MD5Encrypt(BaseBN.Format(tbPassword.Text)) + "' and status=0";
         DataTable dt = Func.GetDataTable(sqltext);
         if (dt.Rows.Count > 0)
         {

@@ -39,7 +39,7 @@ public partial class Setting_PerNum : BasePage
         int result = Func.RunSql(sqltext);
         if (result > 0)
         {
-        HttpContext.Current.Response.Cookies["sapm8Kv"].Value = BaseBN.Encrypt(num);
+        HttpContext.Current.Response.Cookies["sapm8Kv"].Value = BaseBN.Encrypt(perNum.ToString());
         HttpContext.Current.Response.Cookies["sapm8Kv"].Expires = DateTime.Now.AddDays(1);
         }
         return result.ToString();

@@ -36,7 +36,7 @@ public class Setting_ChangePW : BasePage
         string sSuccess = "原密码不正确！";
         
         int nUserId;
-        int.TryParse(BaseBN.Decrypt(HttpContext.Current.Request.Cookies["sapZh1b"].Value), out nUserId);
+        int.TryParse(BaseBN.Decrypt(HttpContext.Current.Request.Cookies["sapZh1b"]?.Value), out nUserId);
         
         string strsql = " select username from [users]" + 
                         " where id = " + nUserId + 
@@ -56,13 +56,16 @@ public class Setting_ChangePW : BasePage
     /// <summary>
     /// 保存操作
     /// </summary>
+    /// <param name="pwo"></param>
     /// <param name="pwn"></param>
     /// <returns></returns>
     [AjaxPro.AjaxMethod()]
-    public string Save(string pwn)
+    public string Save(string pwo, string pwn)
     {
+        if (CheckPW(pwo) != "OK") return "0";
+
         int nUserId;
-        int.TryParse(BaseBN.Decrypt(HttpContext.Current.Request.Cookies["sapZh1b"].Value), out nUserId);
+        int.TryParse(BaseBN.Decrypt(HttpContext.Current.Request.Cookies["sapZh1b"]?.Value), out nUserId);
         
         string strsql = " update [users] set " + 
                         " password = '" + BaseBN.MD5Encrypt(BaseBN.Format(pwn)) + "'" + 

@@ -61,11 +61,11 @@ public class Setting_Department : BasePage
                 strDep = strDep + "<tr><td>" +
                          oBaseTool.GetPStrLast("　　", dtDep.Rows[i]["id"].ToString()) +
                          "<img src=\"" + ProSet.cImage_BaseUrl + "Setting/Image/icon2.gif\" align=\"texttop\"/> " +
-                         dtDep.Rows[i]["name"].ToString() + "</td><td nowrap align=\"center\"><a href=\"Javascript:ShowPage('Edit','" + 
-                         dtDep.Rows[i]["id"].ToString() + "','" + dtDep.Rows[i]["name"].ToString() + "')\">" + 
+                         HttpUtility.HtmlEncode(dtDep.Rows[i]["name"].ToString()) + "</td><td nowrap align=\"center\"><a href=\"Javascript:ShowPage('Edit','" + 
+                         dtDep.Rows[i]["id"].ToString() + "','" + BaseTool.JsAttr(dtDep.Rows[i]["name"].ToString()) + "')\">" + 
                          "<img src=\"" + ProSet.cImage_BaseUrl + "Show/Image/b_edit.png\" title=\"修改\" style=\"border:0\" border=\"0\" align=\"texttop\"/>" + 
                          "</a>&nbsp;&nbsp;&nbsp;<a href=\"Javascript:ShowPage('Add','" + dtDep.Rows[i]["id"].ToString() + "','" + 
-                         dtDep.Rows[i]["name"].ToString() + "')\">" + 
+                         BaseTool.JsAttr(dtDep.Rows[i]["name"].ToString()) + "')\">" + 
                          "<img src=\"" + ProSet.cImage_BaseUrl + "Show/Image/bf_addbacsh.png\" title=\"添加下级部门\" style=\"border:0\" border=\"0\" align=\"texttop\"/>" + 
                          "</a>&nbsp;&nbsp;&nbsp;<a do='del' data='" + dtDep.Rows[i]["id"].ToString() + "' href='javascript:;' title=\"删除\" >" +
                          "<img src=\"" + ProSet.cImage_BaseUrl + "Show/Image/b_drop.png\" style=\"border:0\" border=\"0\" align=\"texttop\"/>" + 
@@ -91,6 +91,7 @@ public class Setting_Department : BasePage
     [AjaxPro.AjaxMethod()]
     public string Add(string pid, string name)
     {        
+        CheckAjaxPurview(ProSet.cST_Dep);
         string strsql = " insert into [department] (pid, name) values ('" + BaseBN.Format(pid) + "','" + BaseBN.Format(name) + "')";
         
         return MyDll.Func.RunSql(strsql).ToString();
@@ -107,6 +108,7 @@ public class Setting_Department : BasePage
     [AjaxPro.AjaxMethod()]
     public string Edit(string id, string name)
     {        
+        CheckAjaxPurview(ProSet.cST_Dep);
         int nId;
         int.TryParse(id, out nId);
         
@@ -125,6 +127,7 @@ public class Setting_Department : BasePage
     [AjaxPro.AjaxMethod()]
     public string Del(string id)
     {        
+        CheckAjaxPurview(ProSet.cST_Dep);
         int nId;
         int.TryParse(id, out nId);
         

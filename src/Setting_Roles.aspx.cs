@@ -76,8 +76,8 @@ public class Setting_Roles : BasePage
             for (int i = 0; i < dtDep.Rows.Count; i++)
             {
             	strDep = strDep + "<tr id=\"tr_"+ dtDep.Rows[i]["id"].ToString() +"\" style=\"cursor:pointer\" onclick=\"SwitchPur('" + dtDep.Rows[i]["id"].ToString() + 
-                         "')\"><td style='border-right:solid 1px #000'>" + dtDep.Rows[i]["name"].ToString() + "</td><td align='center'><a href=\"Javascript:ShowPage('Edit','" + 
-                         dtDep.Rows[i]["id"].ToString() + "','" + dtDep.Rows[i]["name"].ToString() + "');\">" + 
+                         "')\"><td style='border-right:solid 1px #000'>" + HttpUtility.HtmlEncode(dtDep.Rows[i]["name"].ToString()) + "</td><td align='center'><a href=\"Javascript:ShowPage('Edit','" + 
+                         dtDep.Rows[i]["id"].ToString() + "','" + BaseTool.JsAttr(dtDep.Rows[i]["name"].ToString()) + "');\">" + 
                          "<img src=\"" + ProSet.cImage_BaseUrl + "Show/Image/b_edit.png\" alt=\"修改\" title=\"修改\" style=\"border:0\" border=\"0\" align=\"texttop\"/>" + 
                          "</a>&nbsp;&nbsp;&nbsp;<a onclick=\"Javascript: return confirm('确实要删除吗？');\" href=\"Javascript:Del('" + 
                          dtDep.Rows[i]["id"].ToString() + "');\">" + 
@@ -102,6 +102,7 @@ public class Setting_Roles : BasePage
     [AjaxPro.AjaxMethod()]
     public string Add(string name)
     {        
+        CheckAjaxPurview(ProSet.cST_Roles);
         string strsql = " insert into [roles] (name) values ('" + BaseBN.Format(name) + "')";
         
         return MyDll.Func.RunSql(strsql).ToString();
@@ -118,6 +119,7 @@ public class Setting_Roles : BasePage
     [AjaxPro.AjaxMethod()]
     public string Edit(string id, string name)
     {        
+        CheckAjaxPurview(ProSet.cST_Roles);
         int nId;
         int.TryParse(id, out nId);
         
@@ -136,6 +138,7 @@ public class Setting_Roles : BasePage
     [AjaxPro.AjaxMethod()]
     public string Del(string id)
     {        
+        CheckAjaxPurview(ProSet.cST_Roles);
         int nId;
         int.TryParse(id, out nId);
         
@@ -155,6 +158,7 @@ public class Setting_Roles : BasePage
     [AjaxPro.AjaxMethod()]
     public string SavePur(string id, string pstr)
     {        
+        CheckAjaxPurview(ProSet.cST_Roles);
         int nId;
         int.TryParse(id, out nId);
         

@@ -48,6 +48,7 @@ public class Setting_UserAdd : BasePage
     [AjaxPro.AjaxMethod()]
     public string Save(string username, string password, string name, string sex, string department, string position, string tel, string mob, string email)
     {
+        CheckAjaxPurview(ProSet.cST_UserAdd);
         int nSex;
         int.TryParse(sex, out nSex);
         

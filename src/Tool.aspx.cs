@@ -21,16 +21,16 @@ public partial class Tool : System.Web.UI.Page
             {
                 string M = Session["ThisPostionMenu"].ToString();
                 HtmlGenericControl aO = (HtmlGenericControl)this.FindControl(M);
-                aO.Attributes.Add("class", "icon active");
+                if (aO != null) aO.Attributes.Add("class", "icon active");
             }
             BaseTool bT = new BaseTool();
-            lbLoginName.Text = bT.GetUserName(BaseBN.Decrypt(Request.Cookies.Get("sapZh1b").Value));
+            lbLoginName.Text = bT.GetUserName(BaseBN.Decrypt(Request.Cookies.Get("sapZh1b")?.Value));
         }
     }
     private void GetSetAccess()
     {
         long userId;
-        if (!long.TryParse(BaseBN.Decrypt(Request.Cookies.Get("sapZh1b").Value), out userId))
+        if (!long.TryParse(BaseBN.Decrypt(Request.Cookies.Get("sapZh1b")?.Value), out userId))
         {
             return;
         }
@@ -93,6 +93,6 @@ public partial class Tool : System.Web.UI.Page
     [AjaxPro.AjaxMethod()]
     public string GetKey(string key)
     {
-        return BaseBN.Encrypt(key);
+        return BaseBN.Encrypt(key, "DoSearch");
     }
 }

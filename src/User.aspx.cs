@@ -242,8 +242,9 @@ INNER JOIN demo_DeptRole as dr ON u.RoleID = dr.RoleID WHERE u.Status=0";
     [AjaxPro.AjaxMethod]
     public string Initpw(string id)
     {
+        CheckAjaxPurview("/Pages/Setting/User.aspx");
         id = BaseBN.Decrypt(id);
-        string strSql = "UPDATE demo_Users SET Password='" + BaseBN.MD5Encrypt("123456") + "' WHERE ID=" + id;
-        return MyDll.Func.RunSql(strSql).ToString();
+        string strSql = "UPDATE demo_Users SET Password='" + BaseBN.MD5Encrypt("123456") + "' WHERE ID=@p0";
+        return MyDll.Func.RunSql(strSql, id).ToString();
     }
 }

@@ -28,9 +28,9 @@ public partial class Setting_UserEdit : BasePage
     {
         id = Request.QueryString["id"];
 
-        string strSQL = "SELECT * FROM demo_Users WHERE ID=" + BaseBN.Decrypt(Request.QueryString["edit_id"]);
+        string strSQL = "SELECT * FROM demo_Users WHERE ID=@p0";
 
-        DataTable dt = MyDll.Func.GetDataTable(strSQL);
+        DataTable dt = MyDll.Func.GetDataTable(strSQL, BaseBN.Decrypt(Request.QueryString["edit_id"]));
 
         if (dt.Rows.Count > 0)
         {
@@ -57,6 +57,7 @@ public partial class Setting_UserEdit : BasePage
     public string Save(string id, string name, string sex, string department, 
                        string position, string tel, string mob, string email)
     {
+        CheckAjaxPurview("/Pages/Setting/User.aspx");
         int deptID;
         int.TryParse(department, out deptID);
         int roleID;
@@ -72,8 +73,8 @@ public partial class Setting_UserEdit : BasePage
         strSql += " Mob = '" + BaseBN.Format(mob) + "',";//手機
         strSql += " Email = '" + BaseBN.Format(email) + "'";//郵箱
 
-        strSql += " WHERE id= " + BaseBN.Decrypt(id);
+        strSql += " WHERE id=@p0";
 
-        return MyDll.Func.RunSql(strSql).ToString();
+        return MyDll.Func.RunSql(strSql, BaseBN.Decrypt(id)).ToString();
     }
 }

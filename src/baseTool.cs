@@ -226,6 +226,12 @@ public class BaseTool
         return sreturn;
     }
 
+    //文本作为脚本的 '...' 参数写入页面属性（onclick、href="Javascript:..."）
+    public static string JsAttr(string value)
+    {
+        return HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(value).Replace("%", "\\x25"));
+    }
+
     //只允许数字进入SQL
     private static string SqlNumber(string value)
     {

@@ -29,6 +29,11 @@ public class LoginTests
         Assert.Contains("Search/DoSearch.aspx?key=", p.Html);
         var key = await s.Ajax("Tool", "GetKey", "报告");
         Assert.Matches("^[0-9A-F]+$", key);
+        // the search key is no login cookie
+        Assert.NotEqual(s.Cookies.GetCookies(new Uri(Site.Root))["sapZh1b"].Value, await s.Ajax("Tool", "GetKey", "1"));
+        await s.Ajax("Tool", "SetMenu", "UserCenter/x.aspx");
+        Assert.Contains("管理员", (await s.Get("Tool.aspx")).Html);
+        await new Site().Get("Tool.aspx");
     }
 
     [Fact]
@@ -51,5 +56,6 @@ public class LoginTests
         var p = await plain.Get("Setting/User.aspx");
         Assert.EndsWith("Refuse.aspx", p.Url);
         Assert.Contains("没有访问此页面的权限", p.Html);
+        Assert.EndsWith("Refuse.aspx", (await new Site().Get("Setting/User.aspx")).Url);
     }
 }

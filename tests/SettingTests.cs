@@ -15,8 +15,10 @@ public class SettingTests
         Assert.Contains("<tr><td>　　<img src=\"/Setting/Image/icon2.gif\" align=\"texttop\"/> " + name, p.Html);
         Assert.Contains("ShowPage('Add','" + id + "','" + name + "')", p.Html);
         Assert.Contains("<a do='del' data='" + id + "'", p.Html);
-        Assert.Equal("1", await s.Ajax("Setting_Department", "Edit", id, name + "x"));
-        Assert.Contains(name + "x</option>", (await s.Get("Setting/UserAdd.aspx")).Html);
+        Assert.Equal("1", await s.Ajax("Setting_Department", "Edit", id, name + "<x>"));
+        Assert.Contains(name + "&lt;x&gt;</option>", (await s.Get("Setting/UserAdd.aspx")).Html);
+        Assert.DoesNotContain(name + "<x>", (p = await s.Get("Setting/Department.aspx")).Html);
+        Assert.Contains(name + "&lt;x&gt;</td>", p.Html);
         Assert.Equal("1", await s.Ajax("Setting_Department", "Del", id));
         Assert.DoesNotContain(name, (await s.Get("Setting/Department.aspx")).Html);
     }
@@ -29,12 +31,20 @@ public class SettingTests
         Assert.Equal("1", await s.Ajax("Setting_Roles", "Add", role));
         var p = await s.Get("Setting/Roles.aspx");
         var id = Regex.Match(p.Html, @"SwitchPur\('(\d+)'\)""><td[^>]*>" + role + "<").Groups[1].Value;
-        Assert.Equal("1", await s.Ajax("Setting_Roles", "Edit", id, role + "x"));
+        Assert.Equal("1", await s.Ajax("Setting_Roles", "Edit", id, role + "<x>"));
+        Assert.Contains(role + "&lt;x&gt;</td>", (await s.Get("Setting/Roles.aspx")).Html);
         var user = "u" + Uid();
         Assert.Equal("1", await s.Ajax("Setting_UserAdd", "Save", user, "pw", user, "0", "1", id, "", "", ""));
         var u = await Site.Login(user, "pw");
         Assert.EndsWith("Refuse.aspx", (await u.Get("Setting/Department.aspx")).Url);
         Assert.DoesNotContain("id=\"M_Setting\"", (await u.Get("Tool.aspx")).Html);
+        // the settings pages' ajax methods refuse a user without their codes
+        await Assert.ThrowsAsync<Exception>(() => u.Ajax("Setting_Roles", "SavePur", id, "308"));
+        await Assert.ThrowsAsync<Exception>(() => u.Ajax("Setting_Department", "Add", "1", "d" + Uid()));
+        await Assert.ThrowsAsync<Exception>(() => u.Ajax("Setting_CustomSet", "Add", "3", "c" + Uid()));
+        await Assert.ThrowsAsync<Exception>(() => u.Ajax("Setting_UserAdd", "Save", "u" + Uid(), "pw", "n", "0", "1", "1", "", "", ""));
+        await Assert.ThrowsAsync<Exception>(() => u.Ajax("Setting_UserEdit", "Save", u.Cookies.GetCookies(new Uri(Site.Root))["sapZh1b"].Value, "n", "0", "1", "1", "", "", ""));
+        await Assert.ThrowsAsync<Exception>(() => u.Ajax("Setting_User", "Initpw", u.Cookies.GetCookies(new Uri(Site.Root))["sapZh1b"].Value));
         // 系统设置 ticked: the codes the page script joins for CheckBox9
         var codes = Regex.Match(p.Html, @"CheckBox9: \[""(.*?)""\]").Groups[1].Value.Replace("\", \"", ",");
         Assert.Equal("1", await s.Ajax("Setting_Roles", "SavePur", id, codes));

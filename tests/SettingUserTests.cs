@@ -57,6 +57,9 @@ public class SettingUserTests
         p = await s.PostBack(p, Match(p, "__doPostBack\\(&#39;(GridView1[^&]+btnDel)&#39;"));
         Assert.DoesNotContain("丙" + t, p.Html);
         Assert.Equal("Off", await s.Ajax("Index", "IfCanLogin", "c" + t, "123456"));
+        var gone = new Site();
+        p = await gone.PostBackImage(await gone.Get("Index.aspx"), "btnLogin", new() { ["tbUserName"] = "c" + t, ["tbPassword"] = "123456" });
+        Assert.EndsWith("Index.aspx", p.Url);
     }
 
     [Fact]
@@ -93,7 +96,8 @@ public class SettingUserTests
         var u = await Site.Login("f" + t, "pw");
         Assert.Equal("原密码不正确！", await u.Ajax("Setting_ChangePW", "CheckPW", "bad"));
         Assert.Equal("OK", await u.Ajax("Setting_ChangePW", "CheckPW", "pw"));
-        Assert.Equal("1", await u.Ajax("Setting_ChangePW", "Save", "new"));
+        Assert.Equal("0", await u.Ajax("Setting_ChangePW", "Save", "bad", "new"));
+        Assert.Equal("1", await u.Ajax("Setting_ChangePW", "Save", "pw", "new"));
         await Site.Login("f" + t, "new");
     }
 

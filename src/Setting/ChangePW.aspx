@@ -8,7 +8,7 @@ function Save() {
     if ($('tbPWN').value != $('tbPWC').value) { $('lbError').innerHTML = '两次输入的新密码不一致！'; return; }
     Setting_ChangePW.CheckPW($('tbPWO').value, function (res) {
         if (res.value != 'OK') { $('lbError').innerHTML = res.value || res.error; return; }
-        Setting_ChangePW.Save($('tbPWN').value, function (r) {
+        Setting_ChangePW.Save($('tbPWO').value, $('tbPWN').value, function (r) {
             $('lbError').innerHTML = r.value == '1' ? '密码修改成功！' : '密码修改失败！';
         });
     });

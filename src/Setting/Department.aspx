@@ -22,7 +22,7 @@
             mode = m;
             $id("hidPid").value = id;
             if (m == "Add") {
-                $id("lbPName").innerHTML = name;
+                $id("lbPName").textContent = name;
                 $id("tbName").value = "";
             } else {
                 $id("lbPName").innerHTML = "";
