@@ -29,6 +29,7 @@ public partial class Downtown_DowntownAdd : BasePage
     [AjaxPro.AjaxMethod()]
     public string ClearFile(string name)
     {
+        CheckAjaxPurview("Downtown_Body");
         string baseDir = Path.GetFullPath(Server.MapPath("~/upload/"));
         if (!baseDir.EndsWith(Path.DirectorySeparatorChar.ToString()))
         {
@@ -50,6 +51,7 @@ public partial class Downtown_DowntownAdd : BasePage
     [AjaxPro.AjaxMethod()]
     public string Save(string tid, string name, string remark,string attachment,string iftop)
     {
+        CheckAjaxPurview("Downtown_Body");
         string sql = "insert into OA_Downtown_Body(TID,Name,Remark,Attachment,IfTop,Uid,ClickNum,RTime) values('" + BaseBN.Format(tid) + "','" + BaseBN.Format(name) + "','" + BaseBN.Format(remark) + "','" + BaseBN.Format(attachment) + "','" + BaseBN.Format(iftop) + "'," + BaseBN.Decrypt(HttpContext.Current.Request.Cookies["sapZh1b"].Value) + ",0,getdate())";
         int i=Func.RunSql(sql);
 

@@ -65,7 +65,7 @@ public partial class Downtown_DowntownEdit : BasePage
                         string fileName = sList[i].Split('~')[1];
                         string path = sList[i];
 
-                        div_filelist.InnerHtml = div_filelist.InnerHtml + "<div id=\"" + id + "\">" + fileName + "&nbsp;&nbsp;<img src=\"/Img/Del.gif\"  onclick=\"wireClear('" + id + "','" + path + "')\" alt='删除' style=\"cursor:pointer\" align=\"absmiddle\"/></div>";
+                        div_filelist.InnerHtml = div_filelist.InnerHtml + "<div id=\"" + HttpUtility.HtmlAttributeEncode(id) + "\">" + HttpUtility.HtmlEncode(fileName) + "&nbsp;&nbsp;<img src=\"/Img/Del.gif\"  onclick=\"wireClear('" + BaseTool.JsAttr(id) + "','" + BaseTool.JsAttr(path) + "')\" alt='删除' style=\"cursor:pointer\" align=\"absmiddle\"/></div>";
                     }
 
                 }
@@ -79,6 +79,7 @@ public partial class Downtown_DowntownEdit : BasePage
     [AjaxPro.AjaxMethod()]
     public string ClearFile(string name)
     {
+        CheckAjaxPurview("Downtown_Body");
         string baseDir = Path.GetFullPath(Server.MapPath("~/upload/"));
         if (!baseDir.EndsWith(Path.DirectorySeparatorChar.ToString()))
         {
@@ -100,6 +101,7 @@ public partial class Downtown_DowntownEdit : BasePage
     [AjaxPro.AjaxMethod()]
     public string SaveFile(string id, string attachment)
     {
+        CheckAjaxPurview("Downtown_Body");
         string sql = "update OA_Downtown_Body set Attachment='" + BaseBN.Format(attachment) + "' where ID=" + BaseBN.Decrypt(id);
         int i = Func.RunSql(sql);
 
@@ -112,6 +114,7 @@ public partial class Downtown_DowntownEdit : BasePage
     [AjaxPro.AjaxMethod()]
     public string Save(string id, string tid, string name, string remark, string attachment, string iftop)
     {
+        CheckAjaxPurview("Downtown_Body");
         string sql = "update OA_Downtown_Body set TID='" + BaseBN.Format(tid) + "' ,Name='" + BaseBN.Format(name) + "',Remark='" + BaseBN.Format(remark) + "',Attachment='" + BaseBN.Format(attachment) + "',IfTop='" + BaseBN.Format(iftop) + "' where ID=" + BaseBN.Decrypt(id);
         int i = Func.RunSql(sql);
 

@@ -3,6 +3,7 @@
 /// </summary>
 using System;
 using System.Data;
+using System.Web;
 using MyDll;
 using AjaxPro;
 using System.Web.UI;
@@ -109,7 +110,7 @@ public partial class Meeting_MeetingEdit : BasePage
 						string aVal = arr[i].Split('~')[0];
 						string aTxt = arr[i].Split('~')[1];
 						string gf = arr[i];
-						div_filelist.InnerHtml += "<div class='fileList'><a href=\"" + aVal + "\" target=\"_blank\">" + aTxt + "</a><input name=\"DeleteAttachment\" id=\"div_" + aVal + "\" onclick=\"deleteObj(this, '" + gf + "', event)\" type=\"button\" value=\"删除\" /></div>";
+						div_filelist.InnerHtml += "<div class='fileList'><a href=\"" + HttpUtility.HtmlAttributeEncode(aVal) + "\" target=\"_blank\">" + HttpUtility.HtmlEncode(aTxt) + "</a><input name=\"DeleteAttachment\" id=\"div_" + HttpUtility.HtmlAttributeEncode(aVal) + "\" onclick=\"deleteObj(this, '" + BaseTool.JsAttr(gf) + "', event)\" type=\"button\" value=\"删除\" /></div>";
 					}
 					
 				}
@@ -123,11 +124,14 @@ public partial class Meeting_MeetingEdit : BasePage
 	/// <summary>
 	/// 清空文件
 	/// </summary>
+	/// <param name="id">会议申请ID</param>
 	/// <param name="name">文件名</param>
 	/// <returns></returns>
 	[AjaxMethod()]
-	public string ClearFile(string name)
+	public string ClearFile(string id, string name)
 	{
+		if (!("," + CheckApplicant(id)).Contains(",/upload/" + name + "~"))
+			return "";
 		string baseDir = System.IO.Path.GetFullPath(Server.MapPath("~/upload/"));
 		if (!baseDir.EndsWith(System.IO.Path.DirectorySeparatorChar.ToString()))
 			baseDir += System.IO.Path.DirectorySeparatorChar;
@@ -149,6 +153,7 @@ public partial class Meeting_MeetingEdit : BasePage
 	[AjaxMethod()]
 	public string SaveFile(string id, string attachment)
 	{
+		CheckApplicant(id);
 		string sql = "UPDATE SMeeting SET Attachment='" + BaseBN.Format(attachment) + "' WHERE ID =" + BaseBN.Decrypt(id);
 		return Func.RunSql(sql).ToString();
 	}
@@ -171,6 +176,7 @@ public partial class Meeting_MeetingEdit : BasePage
 	[AjaxMethod()]
 	public string Save(string id, string name, string involved, string stime, string place, string timel, string remark, string attachment)
 	{
+		CheckApplicant(id);
 		stime = stime == "" ? "Null" : "to_date('" + BaseBN.Format(stime) + "', 'yyyy-mm-dd HH24:MI:SS')";
 		string sql = "UPDATE SMeeting SET"
 				   + " Name='" + BaseBN.Format(name) + "'"
@@ -184,6 +190,25 @@ public partial class Meeting_MeetingEdit : BasePage
 		return Func.RunSql(sql).ToString();
 	}
 	#endregion
+	#endregion
+
+	#region 检查申请人
+	/// <summary>
+	/// Ajax方法不经过页面加载：按加载时的规则检查当前用户能否修改会议，返回会议的附件
+	/// </summary>
+	/// <param name="id">会议申请ID</param>
+	/// <returns></returns>
+	private string CheckApplicant(string id)
+	{
+		SetMyPurview();
+		DataTable dt = Func.GetDataTable("SELECT Applicant,Attachment FROM SMeeting WHERE ID=@p0", BaseBN.Decrypt(id));
+		string applicant = dt.Rows.Count > 0 ? dt.Rows[0]["Applicant"].ToString() : "";
+		if (!MyPurview.Contains("Deletor") && (MyPurview.Contains("Auditor")
+			? !new BaseTool().DepHasUser(BaseBN.Decrypt(Context.Request.Cookies["DepID"]?.Value), applicant)
+			: applicant != BaseBN.Decrypt(Context.Request.Cookies["sapZh1b"]?.Value)))
+			throw new UnauthorizedAccessException("无权限");
+		return dt.Rows.Count > 0 ? dt.Rows[0]["Attachment"].ToString() : "";
+	}
 	#endregion
 	#endregion
 }

@@ -3,6 +3,7 @@
 /// </summary>
 using System;
 using System.Data;
+using System.Web;
 using MyDll;
 using AjaxPro;
 using System.Web.UI;
@@ -35,11 +36,11 @@ public partial class Meeting_MeetingView : BasePage
 		if (dt.Rows.Count > 0)
 		{
 			BaseTool bt = new BaseTool();
-			lbName.Text = dt.Rows[0]["Name"].ToString();
+			lbName.Text = HttpUtility.HtmlEncode(dt.Rows[0]["Name"].ToString());
 			lbUName.Text = dt.Rows[0]["UName"].ToString();
 			lbSTime.Text = dt.Rows[0]["STime"].ToString();
-			lbPlace.Text = dt.Rows[0]["Place"].ToString();
-			lbTimeL.Text = dt.Rows[0]["TimeL"].ToString();
+			lbPlace.Text = HttpUtility.HtmlEncode(dt.Rows[0]["Place"].ToString());
+			lbTimeL.Text = HttpUtility.HtmlEncode(dt.Rows[0]["TimeL"].ToString());
 			lbInvolved.Text = bt.GetUserNameArr(dt.Rows[0]["Involved"].ToString());
 			ltRemark.Text = dt.Rows[0]["Remark"].ToString(); 
 			BangFileName(dt.Rows[0]["Attachment"].ToString());
@@ -61,7 +62,7 @@ public partial class Meeting_MeetingView : BasePage
 				for (int i = 0; i < arr.Length; i++)
 				{
 					if (arr[i] != "")
-						lbAttachment.Text += "<a href=\"" + arr[i].Split('~')[0] + "\">" + arr[i].Split('~')[1] + "</a>";
+						lbAttachment.Text += "<a href=\"" + HttpUtility.HtmlAttributeEncode(arr[i].Split('~')[0]) + "\">" + HttpUtility.HtmlEncode(arr[i].Split('~')[1]) + "</a>";
 				}
 			}
 		}

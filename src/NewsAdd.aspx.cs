@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Web;
 using System.Web.Security;
 using System.Web.UI;
@@ -22,7 +23,12 @@ public partial class News_NewsAdd : BasePage
     [AjaxPro.AjaxMethod]
     public string ClearFile(string name)
     {
-        System.IO.File.Delete(Server.MapPath("../" + name + ""));
+        CheckAjaxPurview(((int)Flag.Purview.NewsAdd).ToString());
+        string baseDir = Path.GetFullPath(Server.MapPath("~/upload/")).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+        string path = Path.GetFullPath(Server.MapPath("../" + name + ""));
+        if (!path.StartsWith(baseDir, StringComparison.OrdinalIgnoreCase))
+            return "";
+        System.IO.File.Delete(path);
         return "";
     }
     #endregion
@@ -31,6 +37,7 @@ public partial class News_NewsAdd : BasePage
     [AjaxPro.AjaxMethod]
     public string Save(string tid,string name, string remark, string attachment,string iftop)
     {
+        CheckAjaxPurview(((int)Flag.Purview.NewsAdd).ToString());
         int tidValue, iftopValue;
         int.TryParse(tid, out tidValue);
         int.TryParse(iftop, out iftopValue);

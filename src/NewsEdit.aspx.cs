@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.IO;
 using System.Web;
 using System.Web.Security;
 using System.Web.UI;
@@ -54,9 +55,9 @@ public partial class News_NewsEdit : BasePage
                         string oldname = files[i].Split('~')[1];
                         string orginalname = files[i];
                         div_filelist.InnerHtml = div_filelist.InnerHtml + "<div>";
-                        div_filelist.InnerHtml = div_filelist.InnerHtml + "<a href='" + filename + "' target='_blank' style='text-decoration: underline'>" + oldname + "</a>";
-                        div_filelist.InnerHtml = div_filelist.InnerHtml + "<a href='javascript:void(0)' onclick='deleteFile(this,\"" + filename + "\");'><img src='../res/images/delfile.png' border='0'/></a>";
-                        div_filelist.InnerHtml = div_filelist.InnerHtml + "<input type='hidden' value='" + orginalname + "' />";
+                        div_filelist.InnerHtml = div_filelist.InnerHtml + "<a href='" + HttpUtility.HtmlAttributeEncode(filename) + "' target='_blank' style='text-decoration: underline'>" + HttpUtility.HtmlEncode(oldname) + "</a>";
+                        div_filelist.InnerHtml = div_filelist.InnerHtml + "<a href='javascript:void(0)' onclick='deleteFile(this,\"" + BaseTool.JsAttr(filename) + "\");'><img src='../res/images/delfile.png' border='0'/></a>";
+                        div_filelist.InnerHtml = div_filelist.InnerHtml + "<input type='hidden' value='" + HttpUtility.HtmlAttributeEncode(orginalname) + "' />";
                         div_filelist.InnerHtml = div_filelist.InnerHtml + "</div>";
                     }
                 }
@@ -68,7 +69,12 @@ public partial class News_NewsEdit : BasePage
     [AjaxPro.AjaxMethod]
     public string ClearFile(string name)
     {
-        System.IO.File.Delete(Server.MapPath("../" + name + ""));
+        CheckAjaxPurview(((int)Flag.Purview.NewsEdit).ToString());
+        string baseDir = Path.GetFullPath(Server.MapPath("~/upload/")).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+        string path = Path.GetFullPath(Server.MapPath("../" + name + ""));
+        if (!path.StartsWith(baseDir, StringComparison.OrdinalIgnoreCase))
+            return "";
+        System.IO.File.Delete(path);
         return "";
     }
     #endregion
@@ -76,6 +82,7 @@ public partial class News_NewsEdit : BasePage
     [AjaxPro.AjaxMethod]
     public string SaveFile(string id,string attachment)
     {
+        CheckAjaxPurview(((int)Flag.Purview.NewsEdit).ToString());
         string sql = "update i_news set attachment='" + BaseBN.Format(attachment) + "' where id = " + BaseBN.Decrypt(id) ;
         return Func.RunSql(sql).ToString();
     }
@@ -84,6 +91,7 @@ public partial class News_NewsEdit : BasePage
     [AjaxPro.AjaxMethod]
     public string Save(string id,string tid, string name, string remark,string attachment,string iftop)
     {
+        CheckAjaxPurview(((int)Flag.Purview.NewsEdit).ToString());
         int tidValue, iftopValue;
         int.TryParse(tid, out tidValue);
         int.TryParse(iftop, out iftopValue);

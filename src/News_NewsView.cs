@@ -109,7 +109,7 @@ public partial class News_NewsView : BasePage
         string sql = "INSERT LgFBaseNote(NID,Remark,RegUserID,IfHide,Active) VALUES ('"
             + (BaseBN.Decrypt(nid) ?? "").Replace("'", "''") + "'"
             + ",'" + BaseBN.Format(review) + "'"
-            + ",'" + (BaseBN.Decrypt(HttpContext.Current.Request.Cookies[WebSite.CookiesFlag + "Zh1b"].Value) ?? "").Replace("'", "''") + "'"
+            + ",'" + (BaseBN.Decrypt(HttpContext.Current.Request.Cookies[WebSite.CookiesFlag + "Zh1b"]?.Value) ?? "").Replace("'", "''") + "'"
             + ",'" + (ifhide ?? "").Replace("'", "''") + "'"
             + ",'" + "True" + "'"
             + ")";

@@ -54,6 +54,10 @@ public class DowntownTests
         Assert.DoesNotContain("btnAdd", p.Html);
         Assert.DoesNotContain("btnDel", p.Html);
         Assert.EndsWith("Refuse.aspx", (await plain.Get("Downtown/DowntownAdd.aspx")).Url);
+        // the ajax methods check the page's code too
+        await Assert.ThrowsAsync<Exception>(() => plain.Ajax("Downtown_DowntownAdd", "Save", "4", t, "", "", "0"));
+        await Assert.ThrowsAsync<Exception>(() => plain.Ajax("Downtown_DowntownAdd", "ClearFile", "none.txt"));
+        await Assert.ThrowsAsync<Exception>(() => plain.Ajax("Downtown_DowntownEdit", "ClearFile", "none.txt"));
     }
 
     [Fact]
@@ -62,8 +66,10 @@ public class DowntownTests
         var s = await Site.Login();
         var t = "E" + Uid();
         var file = await NewsTests.Upload(s, "de.txt");
-        var (_, id) = await Add(s, t, file);
+        var (_, id) = await Add(s, t, file + ",/upload/none.txt~x<u.txt");
         var p = await s.Get("Downtown/DowntownEdit.aspx?id=" + id);
+        Assert.DoesNotContain("x<u", p.Html);
+        Assert.Contains(">x&lt;u.txt&nbsp;", p.Html);
         Assert.Equal(t, p.Fields["tbName"]);
         Assert.Equal("3", p.Fields["ChooseCS1$ddlCS"]);
         Assert.Equal("1", p.Fields["rblIfTop"]);

@@ -69,25 +69,33 @@ public class MeetingTests
         Assert.Equal(time, p.Fields["ChooseDatetime1$tbDate"]);
         Assert.True(p.Fields.ContainsKey("cbInvolved$0"));
         Assert.Contains("deleteObj(this, '" + path + "~old.txt'", p.Html);
-        Assert.Equal("", await s.Ajax("Meeting_MeetingEdit", "ClearFile", path.Substring(path.LastIndexOf('/') + 1)));
+        Assert.Equal("", await s.Ajax("Meeting_MeetingEdit", "ClearFile", key, path.Substring(path.LastIndexOf('/') + 1)));
         await Assert.ThrowsAnyAsync<Exception>(() => s.Get(path));   // 文件已删
         Assert.Equal("1", await s.Ajax("Meeting_MeetingEdit", "SaveFile", key, ""));
-        Assert.Equal("1", await s.Ajax("Meeting_MeetingEdit", "Save", key, name + "改", "", "", "二号's", "1小时", "改", ""));
+        Assert.Equal("1", await s.Ajax("Meeting_MeetingEdit", "Save", key, name + "改", "", "", "二号's", "1小时", "改", "/upload/none.txt~x<u.txt"));
+        Assert.DoesNotContain("x<u", (await s.Get("Meeting/MeetingEdit.aspx?id=" + key)).Html);
         var html = (await s.Get("Meeting/MeetingView.aspx?id=" + key)).Html;
         Assert.Contains(name + "改", html);
-        Assert.Contains("二号's", html);
+        Assert.Contains("二号&#39;s", html);
         Assert.DoesNotContain("old.txt", html);
+        Assert.Contains(">x&lt;u.txt</a>", html);
     }
 
     [Fact]
     public async Task OnlyApplicantGetsIntoEditWithoutAuditorOrDeletor()
     {
         var admin = await Site.Login();
-        var (_, adminKey, _) = await Add(admin);
+        var path = await Upload(admin, "keep.txt", "keep");
+        var (_, adminKey, _) = await Add(admin, path + "~keep.txt");
         var user = "u" + Guid.NewGuid().ToString("N")[..8];
         Assert.Equal("1", await admin.Ajax("Setting_UserAdd", "Save", user, "pw", "普通", "0", "1", "2", "", "", ""));
         var s = await Site.Login(user, "pw");
         Assert.EndsWith("/Error.aspx", (await s.Get("Meeting/MeetingEdit.aspx?id=" + adminKey)).Url);
+        // nor through the ajax methods
+        await Assert.ThrowsAsync<Exception>(() => s.Ajax("Meeting_MeetingEdit", "ClearFile", adminKey, path.Substring(path.LastIndexOf('/') + 1)));
+        await Assert.ThrowsAsync<Exception>(() => s.Ajax("Meeting_MeetingEdit", "SaveFile", adminKey, ""));
+        await Assert.ThrowsAsync<Exception>(() => s.Ajax("Meeting_MeetingEdit", "Save", adminKey, "x", "", "", "", "", "", ""));
+        Assert.Equal("keep", (await s.Get(path)).Html);
         var (name, key, _) = await Add(s);
         Assert.Equal(name, (await s.Get("Meeting/MeetingEdit.aspx?id=" + key)).Fields["tbName"]);
     }

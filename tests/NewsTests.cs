@@ -75,6 +75,10 @@ public class NewsTests
         Assert.DoesNotContain("btnAdd", p.Html);
         Assert.DoesNotContain("btnDel", p.Html);
         Assert.EndsWith("Refuse.aspx", (await plain.Get("News/NewsAdd.aspx")).Url);
+        // the ajax methods check the page's code too
+        await Assert.ThrowsAsync<Exception>(() => plain.Ajax("News_NewsAdd", "Save", "2", t, "", "", "0"));
+        await Assert.ThrowsAsync<Exception>(() => plain.Ajax("News_NewsAdd", "ClearFile", "upload/none.txt"));
+        await Assert.ThrowsAsync<Exception>(() => plain.Ajax("News_NewsEdit", "Save", "", "1", t, "", "", "1"));
     }
 
     [Fact]
@@ -83,11 +87,13 @@ public class NewsTests
         var s = await Site.Login();
         var t = "E" + Uid();
         var file = await Upload(s, "ed.txt");
-        var (_, id) = await Add(s, t, file);
+        var (_, id) = await Add(s, t, file + ",/upload/none.txt~x<u.txt");
         var p = await s.Get("News/NewsEdit.aspx?id=" + id);
+        Assert.DoesNotContain("x<u", p.Html);
+        Assert.Contains(">x&lt;u.txt</a>", p.Html);
         Assert.Equal(t, p.Fields["tbName"]);
         Assert.Equal("2", p.Fields["ChooseCS1$ddlCS"]);
-        Assert.Equal(file, p.Fields["hfFile"]);
+        Assert.Equal(file + ",/upload/none.txt~x<u.txt", p.Fields["hfFile"]);
         var href = Regex.Match(p.Html, "href='([^']*)'[^>]*>ed.txt<").Groups[1].Value;
         Assert.Equal(HttpStatusCode.OK, await Fetch(href));
         Assert.Equal("1", await s.Ajax("News_NewsEdit", "SaveFile", id, ""));

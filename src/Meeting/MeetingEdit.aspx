@@ -66,8 +66,9 @@
             hfFile.value = arr.join(",");
             obj.parentNode.parentNode.removeChild(obj.parentNode);
             var path = item.split("~")[0];
-            Meeting_MeetingEdit.ClearFile(path.substring(path.lastIndexOf("/") + 1), function (res) { });
-            Meeting_MeetingEdit.SaveFile(id, hfFile.value, function (res) { });
+            Meeting_MeetingEdit.ClearFile(id, path.substring(path.lastIndexOf("/") + 1), function (res) {
+                Meeting_MeetingEdit.SaveFile(id, hfFile.value, function (res) { });
+            });
         }
         function Save() {
             Meeting_MeetingEdit.Save(id, document.getElementById("tbName").value, GetInvolved(),
