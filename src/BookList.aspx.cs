@@ -142,7 +142,7 @@ public partial class Book_BookList : BasePage
         }
         if (rbl_whose.SelectedValue == SelWho.Down)//下属
         {
-            if (MyPurview.Contains(_p.p47501))//全部导航的  全部下属
+            if (MyPurview.Contains(_p.p47201))//全部导航的  全部下属
             {
                 if (ChooseDU1.DUuvalue != BtnObject.AllUser)//选择了一个人员
                 {
@@ -157,7 +157,7 @@ public partial class Book_BookList : BasePage
                     }
                 }
             }
-            else if (MyPurview.Contains(_p.p47511))//部分导航 全部下属
+            else if (MyPurview.Contains(_p.p47211))//部分导航 全部下属
             {
                 if (ChooseDU1.DUuvalue != BtnObject.AllUser)//选择了一个人员
                 {

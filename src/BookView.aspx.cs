@@ -27,19 +27,19 @@ public partial class Book_BookView : BasePage
     /// </summary>
     private void getTaskView()
     {
-        string sql = "select * from V_Book where PKID=" + id;
-        DataTable dt = Func.GetDataTable(sql);
+        string sql = "select * from V_Book where PKID=@p0";
+        DataTable dt = Func.GetDataTable(sql, id);
         if (dt.Rows.Count > 0)
         {
-            lbName.Text = dt.Rows[0]["Name"].ToString();
-            lbCompany.Text = dt.Rows[0]["Company"].ToString();
-            lbDuty.Text = dt.Rows[0]["Duty"].ToString();
-            lbMob.Text = dt.Rows[0]["Mob"].ToString();
-            lbTel.Text = dt.Rows[0]["Tel"].ToString();
-            lbEmail.Text = dt.Rows[0]["Email"].ToString();
-            lbAddr.Text = dt.Rows[0]["Addr"].ToString();
-            lbFax.Text = dt.Rows[0]["Fax"].ToString();
-            lbHomepage.Text = "<a href='" + dt.Rows[0]["Homepage"].ToString() + "' target='_blank'>" + dt.Rows[0]["Homepage"].ToString() + "</a>";
+            lbName.Text = HttpUtility.HtmlEncode(dt.Rows[0]["Name"].ToString());
+            lbCompany.Text = HttpUtility.HtmlEncode(dt.Rows[0]["Company"].ToString());
+            lbDuty.Text = HttpUtility.HtmlEncode(dt.Rows[0]["Duty"].ToString());
+            lbMob.Text = HttpUtility.HtmlEncode(dt.Rows[0]["Mob"].ToString());
+            lbTel.Text = HttpUtility.HtmlEncode(dt.Rows[0]["Tel"].ToString());
+            lbEmail.Text = HttpUtility.HtmlEncode(dt.Rows[0]["Email"].ToString());
+            lbAddr.Text = HttpUtility.HtmlEncode(dt.Rows[0]["Addr"].ToString());
+            lbFax.Text = HttpUtility.HtmlEncode(dt.Rows[0]["Fax"].ToString());
+            lbHomepage.Text = "<a href='" + HttpUtility.HtmlAttributeEncode(dt.Rows[0]["Homepage"].ToString()) + "' target='_blank'>" + HttpUtility.HtmlEncode(dt.Rows[0]["Homepage"].ToString()) + "</a>";
             lbUName.Text = dt.Rows[0]["UName"].ToString();
         }
         

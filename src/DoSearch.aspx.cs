@@ -408,7 +408,7 @@ public partial class Search_DoSearch : BasePage
                     break;
             }
             Label ltlname = ( Label )e.Item.FindControl( "ltlname" );
-            ltlname.Text = "<a href=" + mylink + " target=" + mytarget + ">" + pv[ "title" ].ToString() + "</a>";
+            ltlname.Text = "<a href=" + mylink + " target=" + mytarget + ">" + HttpUtility.HtmlEncode( pv[ "title" ].ToString() ) + "</a>";
         }
 
     }

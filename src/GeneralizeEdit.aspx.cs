@@ -72,7 +72,7 @@ public partial class Generalize_GeneralizeEdit : BasePage
     public string Save(string id, string tid,string substance, string share, string problem, string solution, string plans)
     {
         string strText = "";
-        string strSql = "update " + TableName.TB_Generalize + " set CSID=" + ToSqlNumber(tid) + ",Substance='" + BaseBN.Format(substance) + "',Share='" + BaseBN.Format(share) + "',Problem='" + BaseBN.Format(problem) + "',Solution='" + BaseBN.Format(solution) + "',Plans='" + BaseBN.Format(plans) + "' where ID=" + ToSqlNumber(BaseBN.Decrypt(id));
+        string strSql = "update " + TableName.TB_Generalize + " set CSID=" + ToSqlNumber(tid) + ",Substance='" + BaseBN.Format(substance) + "',Share='" + BaseBN.Format(share) + "',Problem='" + BaseBN.Format(problem) + "',Solution='" + BaseBN.Format(solution) + "',Plans='" + BaseBN.Format(plans) + "' where ID=" + ToSqlNumber(BaseBN.Decrypt(id)) + " and CreateUser=" + ToSqlNumber(BaseBN.Decrypt(HttpContext.Current.Request.Cookies[BaseTool.CK_User]?.Value));
 
         int good = Func.RunSql(strSql);
 

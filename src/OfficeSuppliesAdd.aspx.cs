@@ -39,6 +39,7 @@ public partial class OfficeSupplies_OfficeSuppliesAdd : BasePage
     [AjaxMethod]
     public string Save(string name,string inventory,string remark)
     {
+        CheckAjaxPurview(Privilege.办公用品添加);
         string sql = "insert into OS_list(name,inventory,remark)values ('" +
                     BaseBN.Format(name) + "'" +
                     "," + BaseBN.Format(inventory) +

@@ -53,6 +53,7 @@ public partial class OfficeSupplies_OfficeSuppliesEdit : BasePage
     [AjaxMethod]
     public string Save(string id,string name,string inventory,string remark)
     {
+        CheckAjaxPurview(Privilege.办公用品管理);
         //执行sql
         string sql = "update OS_list set" +
                     " name='" + BaseBN.Format(name) + "'" +

@@ -36,6 +36,7 @@ public partial class OfficeSupplies_OfficeSuppliesIn : BasePage
     [AjaxMethod]
     public string Save(string id, string num,string remark)
     {
+        CheckAjaxPurview(Privilege.办公用品登记);
         string userid = BaseBN.Decrypt(id);
         //执行sql
         string sql = "insert into OS_set(listid,num,remark)values (" +

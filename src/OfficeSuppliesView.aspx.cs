@@ -106,11 +106,13 @@ public partial class OfficeSupplies_OfficeSuppliesView : BasePage
                     }
                     else
                     {
-                        string SqlStr3 = "Update OfficeSupplies set Inventory=Inventory-" + tb.Rows[0]["Num"].ToString() + " where id=" + tb.Rows[0]["OId"].ToString() + "";
-                        Func.RunSql(SqlStr3);
-
-                        string SqlStr1 = "Update OfficeSupplies_Out set Approval='通过' where id=" + ToSqlId(e.CommandArgument.ToString());
-                        Func.RunSql(SqlStr1);
+                        //仍待审批时才通过（只成功一次），再扣库存
+                        string SqlStr1 = "Update OfficeSupplies_Out set Approval='通过' where Approval='待审批' and id=" + ToSqlId(e.CommandArgument.ToString());
+                        if (Func.RunSql(SqlStr1) > 0)
+                        {
+                            string SqlStr3 = "Update OfficeSupplies set Inventory=Inventory-" + tb.Rows[0]["Num"].ToString() + " where id=" + tb.Rows[0]["OId"].ToString() + "";
+                            Func.RunSql(SqlStr3);
+                        }
                     }
                 }
             }
@@ -119,7 +121,7 @@ public partial class OfficeSupplies_OfficeSuppliesView : BasePage
         //驳回
         if (e.CommandName == "btn2")
         {
-            string SqlStr1 = "Update OfficeSupplies_Out set Approval='驳回' where id=" + ToSqlId(e.CommandArgument.ToString());
+            string SqlStr1 = "Update OfficeSupplies_Out set Approval='驳回' where Approval='待审批' and id=" + ToSqlId(e.CommandArgument.ToString());
             Func.RunSql(SqlStr1);
         }
 

@@ -120,7 +120,7 @@ public partial class Schedule_ScheduleList : BasePage, System.Web.SessionState.I
         }
         else
         {
-            sqlstr += " and t1.F_UserId=" + BaseBN.Decrypt(Request.Cookies.Get("sapZh1b").Value);
+            sqlstr += " and t1.F_UserId=" + SqlId(BaseBN.Decrypt(Request.Cookies.Get("sapZh1b").Value));
         }
         string wherestr = rblflag.SelectedValue == "2" ? "desc" : "";
         string sql = "select top " +PageSize +" * from (select row_number()over(order by t2.F_Start desc,t2.F_EmergencyID desc) as rownum, t2.*,t3.F_Name from (" +
@@ -198,7 +198,7 @@ public partial class Schedule_ScheduleList : BasePage, System.Web.SessionState.I
         }
         else
         {
-            sql += " and t1.F_UserId=" + BaseBN.Decrypt(Request.Cookies.Get("sapZh1b").Value);
+            sql += " and t1.F_UserId=" + SqlId(BaseBN.Decrypt(Request.Cookies.Get("sapZh1b").Value));
         }
         sql += ")" + " t2 ";
         DataTable dt = MyDll.Func.GetDataTable(sql);

@@ -33,7 +33,7 @@ public partial class Workflow_WorkflowView : BasePage
             lbTName.Text = dtD.Rows[0]["TName"].ToString();
             lbUName.Text = dtD.Rows[0]["UName"].ToString();
             lbRTime.Text = dtD.Rows[0]["CreateTime"].ToString();
-            ltRemark.Text =dtD.Rows[0]["Remark"].ToString();
+            ltRemark.Text =new Ganss.Xss.HtmlSanitizer().Sanitize(dtD.Rows[0]["Remark"].ToString());
             ShowFile(dtD.Rows[0]["Attachment"].ToString());
             if (dtD.Rows[0]["Rstate"].ToString() == "1")
             {

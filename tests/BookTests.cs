@@ -58,6 +58,13 @@ public class BookTests
         p = await Search(admin, new() { ["tbCompany"] = c, ["rbl_whose"] = "1", ["ChooseDU1$uvalue"] = uid });
         Assert.Equal("1", Count(p));
         Assert.Contains(">other<", p.Html);
+        // a role holding the list's codes only: the count agrees with the rows
+        var role = "r" + U();
+        Assert.Equal("1", await admin.Ajax("Setting_Roles", "Add", role));
+        var rid = Regex.Match((await admin.Get("Setting/Roles.aspx")).Html, @"SwitchPur\('(\d+)'\)""><td[^>]*>" + role + "<").Groups[1].Value;
+        Assert.Equal("1", await admin.Ajax("Setting_Roles", "SavePur", rid, "p5821,p47201"));
+        Assert.Equal("1", await admin.Ajax("Setting_UserAdd", "Save", role, "pw", role, "0", "1", rid, "", "", ""));
+        Assert.Equal("1", Count(await Search(await Site.Login(role, "pw"), new() { ["tbCompany"] = c, ["rbl_whose"] = "1", ["ChooseDU1$uvalue"] = uid })));
 
         p = await Search(admin, new() { ["tbCompany"] = c });
         p = await admin.PostBack(p, "Repeater1$ctl00$btnDel");
@@ -70,9 +77,9 @@ public class BookTests
     {
         var s = await Site.Login();
         var n = "v" + U();
-        await Add(s, n, "C" + n);
+        await Add(s, n, "C&" + n);
         var v = await s.Get("Book/BookView.aspx?id=" + Id(await s.Get("Book/BookList.aspx"), n));
-        foreach (var f in new[] { n, "经理", "e@x.cn", "139", "010", "011", "C" + n, "路1号", "<a href='http://x.cn' target='_blank'>", "管理员" })
+        foreach (var f in new[] { n, "经理", "e@x.cn", "139", "010", "011", "C&amp;" + n, "路1号", "<a href='http://x.cn' target='_blank'>", "管理员" })
             Assert.Contains(f, v.Html);
     }
 }

@@ -105,7 +105,10 @@ public class GeneralizeTests
         Assert.DoesNotMatch("readonly=\"ReadOnly\" name=\"tbComments\"", p.Html);
         Assert.Contains("访问记录", p.Html);
         Assert.Equal("1", await b.Ajax("Generalize_GeneralizeEdit", "Comment", id, "批'注"));
-        Assert.Equal("批'注", (await admin.Get("Generalize/GeneralizeEdit.aspx?id=" + id)).Fields["tbComments"]);
+        Assert.Equal("0", await b.Ajax("Generalize_GeneralizeEdit", "Save", id, "6", "他改", "s", "p", "so", "pl"));
+        p = await admin.Get("Generalize/GeneralizeEdit.aspx?id=" + id);
+        Assert.Equal("批'注", p.Fields["tbComments"]);
+        Assert.Equal(text + "改'", p.Fields["tbSubstance"]);
     }
 
     [Fact]

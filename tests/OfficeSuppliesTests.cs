@@ -37,6 +37,12 @@ public class OfficeSuppliesTests
         Assert.Equal("1", await s.Ajax("Setting_UserAdd", "Save", user, "pw", "普通", "0", "1", "2", "", "", ""));
         var plain = await Site.Login(user, "pw");
         Assert.EndsWith("Refuse.aspx", (await plain.Get("OfficeSupplies/OfficeSuppliesAdd.aspx")).Url);
+        // nor through the pages' ajax methods
+        var (id, _) = await AddItem(s, Name(), 4);
+        await Assert.ThrowsAsync<Exception>(() => plain.Ajax(T + "Add", "Save", Name(), "1", ""));
+        await Assert.ThrowsAsync<Exception>(() => plain.Ajax(T + "In", "Save", id, "5", ""));
+        await Assert.ThrowsAsync<Exception>(() => plain.Ajax(T + "Edit", "Save", id, Name(), "9", ""));
+        Assert.Contains("<span id=\"lbInventory\">4</span>", (await s.Get("OfficeSupplies/OfficeSuppliesView.aspx?id=" + id)).Html);
     }
 
     [Fact]
@@ -114,7 +120,10 @@ public class OfficeSuppliesTests
         p = await s.Get(view);
         Assert.Contains("<span id=\"lbInventory\">1</span>", p.Html);
         Assert.Matches("<td>r2</td><td>[^<]+</td><td>待审批</td>", p.Html);
-        p = await s.PostBackImage(p, "Repeater2$ctl02$btn2");                            // 驳回
-        Assert.Matches("<td>r1</td><td>[^<]+</td><td>驳回</td>", (await s.Get(view)).Html);
+        await s.PostBackImage(p, "Repeater2$ctl02$btn2");                                // 驳回
+        await s.PostBackImage(p, "Repeater2$ctl02$btn1");                                // 旧页面再点通过：已驳回，不变
+        p = await s.Get(view);
+        Assert.Matches("<td>r1</td><td>[^<]+</td><td>驳回</td>", p.Html);
+        Assert.Contains("<span id=\"lbInventory\">1</span>", p.Html);
     }
 }

@@ -58,12 +58,14 @@ public class StartTests
         // 结果链接打开本程序的新闻与工作流程查看页
         Assert.Equal("1", await s.Ajax("News_NewsAdd", "Save", "1", "查" + tag + "闻", "x", "", "0"));
         Assert.Equal("1", await s.Ajax("Workflow_WorkflowAdd", "Save", "0", "查" + tag + "流", "", "", false, "0"));
+        Assert.Equal("1", await s.Ajax("News_NewsAdd", "Save", "1", "查" + tag + "R&D", "x", "", "0"));
         p = await s.Get("Search/DoSearch.aspx?key=" + await s.Ajax("Tool", "GetKey", "查" + tag));
         foreach (var (type, title) in new[] { ("通知公告", "查" + tag + "闻"), ("公文签报", "查" + tag + "流") })
         {
             var link = Regex.Match(p.Html, "\\[" + type + "\\] <span[^>]*><a href=\\.\\./([^ ]+) [^>]*>" + title).Groups[1].Value;
             Assert.Contains(title, (await s.Get(link)).Html);
         }
+        Assert.Contains(">查" + tag + "R&amp;D</a>", p.Html);
         // 查阅下属：本部门及下级部门用户的公文签报、费用报销，他部门的不列
         var parent = await GeneralizeTests.NewDept(s, "1");
         var (sub, _) = await GeneralizeTests.NewUser(s, await GeneralizeTests.NewDept(s, parent));
