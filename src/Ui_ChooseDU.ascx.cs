@@ -53,9 +53,11 @@ public class Ui_ChooseDU : System.Web.UI.UserControl
             {
                 ListChildDep(topDept);
             }
-            // An empty or non-numeric topDept parses to 0, so the tree then starts at departments
-            // with ParentID 0.
-            ListDepDT(topDept);
+            else
+            {
+                // An empty topDept parses to 0, so the tree then starts at departments with ParentID 0.
+                ListDepDT(topDept);
+            }
             this.ddlDept.DataSource = DepDT;
             this.ddlDept.DataBind();
             // The placeholder with value 0 goes in after binding, so it stays first.

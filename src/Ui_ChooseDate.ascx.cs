@@ -20,10 +20,11 @@ public class Ui_ChooseDate : System.Web.UI.UserControl
     {
         get
         {
-            // Blank text reads as an empty string; other text is reparsed and returned in the
-            // current culture's short date form.
-            if (!string.IsNullOrEmpty(this.tbDate.Text.Trim()))
-                return Convert.ToDateTime(this.tbDate.Text.Trim()).ToShortDateString();
+            // Blank or unparseable text reads as an empty string; other text is reparsed and
+            // returned in the current culture's short date form.
+            DateTime date;
+            if (DateTime.TryParse(this.tbDate.Text.Trim(), out date))
+                return date.ToShortDateString();
             else
                 return "";
         }

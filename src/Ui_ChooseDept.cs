@@ -61,8 +61,11 @@ public class Ui_ChooseDept : System.Web.UI.UserControl
         }
         set
         {
-            ShowDept();
-            ddlDept.Items.FindByValue(value).Selected=true;
+            if (ddlDept.Items.Count == 0)
+            {
+                ShowDept();
+            }
+            ddlDept.SelectedIndex = ddlDept.Items.IndexOf(ddlDept.Items.FindByValue(value));
         }
     }
 }

@@ -32,7 +32,7 @@ public class Ui_FileUpload : System.Web.UI.Page, System.Web.SessionState.IRequir
             {
                 // The timestamp prefix lets uploads with the same name sit side by side in
                 // /upload/.
-                filename = DateTime.Now.ToString("yyyyMMddhhmmss") + "-" + filename;
+                filename = DateTime.Now.ToString("yyyyMMddHHmmss") + "-" + filename;
                 FileUpload1.PostedFile.SaveAs(Server.MapPath("/upload/") + "/" + filename);
                 // parent.down receives the upload time, the original name and the stored path,
                 // each escaped by JsEncode to stay inside its quoted argument.

@@ -169,7 +169,7 @@ public class BaseTool
     public string GetDateDescribe(string datestr)
     {
         TimeSpan ts;
-        DateTime dt = DateTime.Parse(datestr);
+        DateTime dt = DateTime.Parse(datestr).Date;
         ts = new TimeSpan(dt.Ticks);
         dt = DateTime.Now;
         dt = dt.Date;

@@ -68,7 +68,8 @@ public class StartTests
         Assert.Contains(">查" + tag + "R&amp;D</a>", p.Html);
         // 查阅下属：本部门及下级部门用户的公文签报、费用报销，他部门的不列
         var parent = await GeneralizeTests.NewDept(s, "1");
-        var (sub, _) = await GeneralizeTests.NewUser(s, await GeneralizeTests.NewDept(s, parent));
+        var subDept = await GeneralizeTests.NewDept(s, parent);
+        var (sub, _) = await GeneralizeTests.NewUser(s, subDept);
         var (other, _) = await GeneralizeTests.NewUser(s, await GeneralizeTests.NewDept(s, "1"));
         foreach (var tid in new[] { "0", "8" }) // 8：种子类别“费用报销”
         {
@@ -77,12 +78,14 @@ public class StartTests
         }
         Assert.Equal("1", await s.Ajax("Setting_Roles", "Add", "r" + tag));
         var role = Regex.Match((await s.Get("Setting/Roles.aspx")).Html, @"SwitchPur\('(\d+)'\)""><td[^>]*>r" + tag + "<").Groups[1].Value;
-        Assert.Equal("1", await s.Ajax("Setting_Roles", "SavePur", role, "公文签报|查阅下属,费用报销|查阅下属"));
+        Assert.Equal("1", await s.Ajax("Setting_Roles", "SavePur", role, "公文签报|查阅下属,费用报销|查阅下属,20"));
         Assert.Equal("1", await s.Ajax("Setting_UserAdd", "Save", "u" + tag, "pw", "u" + tag, "0", parent, role, "", "", ""));
         var boss = await Site.Login("u" + tag, "pw");
         p = await boss.Get("Search/DoSearch.aspx?key=" + await boss.Ajax("Tool", "GetKey", "下" + tag));
         Assert.Matches("\\[公文签报\\] <span[^>]*><a [^>]*>下" + tag + "属0", p.Html);
         Assert.Matches("\\[费用报销\\] <span[^>]*><a [^>]*>下" + tag + "属8", p.Html);
         Assert.DoesNotContain("下" + tag + "他", p.Html);
+        // 下属部门的选择框（工作总结）：下级部门只列一次
+        Assert.Single(Regex.Matches((await boss.Get("Generalize/GeneralizeList.aspx")).Html, "<option value=\"" + subDept + "\">"));
     }
 }

@@ -20,7 +20,7 @@ namespace RuntimeBinding
             foreach (FieldInfo info in type.GetFields())
             {
                 MethodInfo info2 = (MethodInfo)ManifestModule.ResolveMethod(info.MetadataToken + 0x6000000);
-                info.SetValue(null, (MulticastDelegate)Delegate.CreateDelegate(type, info2));
+                info.SetValue(null, (MulticastDelegate)Delegate.CreateDelegate(info.FieldType, info2));
             }
         }
     }
