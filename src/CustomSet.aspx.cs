@@ -79,8 +79,8 @@ public partial class Setting_CustomSet : BasePage
         int.TryParse(type, out typeId);
         string Inerstsql = "insert into DcCustom(Type,Name,Rank) values (" + typeId.ToString() + ",'" + BaseBN.Format(name) + "'," + GetRank(typeId.ToString()).ToString() + ")";
         if (Func.RunSql(Inerstsql) > 0)
-        { /*得到自增的ID，返回ajax*/
-            string getidsqltext = "select @@identity as ID";
+        { /*得到刚加入的ID（另开的连接读不到本次的@@identity），返回ajax*/
+            string getidsqltext = "select max(ID) as ID from DcCustom where Type=" + typeId.ToString() + " and Name='" + BaseBN.Format(name) + "'";
             DataTable dt = Func.GetDataTable(getidsqltext);
             return dt.Rows[0]["ID"].ToString();
         }
