@@ -130,7 +130,7 @@ public partial class Meeting_MeetingEdit : BasePage
 	[AjaxMethod()]
 	public string ClearFile(string id, string name)
 	{
-		if (!("," + CheckApplicant(id)).Contains(",/upload/" + name + "~"))
+		if (!("," + CheckApplicant(id)).Contains(",/upload/" + name + "~") && !("," + Session["upload"]).Contains("," + name + ","))
 			return "";
 		string baseDir = System.IO.Path.GetFullPath(Server.MapPath("~/upload/"));
 		if (!baseDir.EndsWith(System.IO.Path.DirectorySeparatorChar.ToString()))

@@ -57,7 +57,7 @@ public class Meeting_MeetingAdd : BasePage
     [AjaxPro.AjaxMethod]
     public string ClearFile(string name)
     {
-        if (string.IsNullOrEmpty(name) || name.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0 || name.Trim('.').Length == 0)
+        if (string.IsNullOrEmpty(name) || name.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0 || name.Trim('.').Length == 0 || !("," + Session["upload"]).Contains("," + name + ","))
         {
             return "";
         }

@@ -34,6 +34,8 @@ public class Ui_FileUpload : System.Web.UI.Page, System.Web.SessionState.IRequir
                 // /upload/.
                 filename = DateTime.Now.ToString("yyyyMMddHHmmss") + "-" + filename;
                 FileUpload1.PostedFile.SaveAs(Server.MapPath("/upload/") + "/" + filename);
+                //本次会话上传的文件，会议页面只删除这些或自己会议的附件
+                Session["upload"] = Session["upload"] + filename + ",";
                 // parent.down receives the upload time, the original name and the stored path,
                 // each escaped by JsEncode to stay inside its quoted argument.
                 Page.RegisterStartupScript("false", "<script language='javascript'>parent.down('" + DateTime.Now.ToString() + "','" + JsEncode(h) + "','" + JsEncode("/upload/" + filename) + "');</script> ");

@@ -95,6 +95,7 @@ public class MeetingTests
         await Assert.ThrowsAsync<Exception>(() => s.Ajax("Meeting_MeetingEdit", "ClearFile", adminKey, path.Substring(path.LastIndexOf('/') + 1)));
         await Assert.ThrowsAsync<Exception>(() => s.Ajax("Meeting_MeetingEdit", "SaveFile", adminKey, ""));
         await Assert.ThrowsAsync<Exception>(() => s.Ajax("Meeting_MeetingEdit", "Save", adminKey, "x", "", "", "", "", "", ""));
+        await s.Ajax("Meeting_MeetingAdd", "ClearFile", path.Substring(path.LastIndexOf('/') + 1));   // 不是本人上传的
         Assert.Equal("keep", (await s.Get(path)).Html);
         var (name, key, _) = await Add(s);
         Assert.Equal(name, (await s.Get("Meeting/MeetingEdit.aspx?id=" + key)).Fields["tbName"]);
