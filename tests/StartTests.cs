@@ -86,6 +86,7 @@ public class StartTests
         Assert.Matches("\\[费用报销\\] <span[^>]*><a [^>]*>下" + tag + "属8", p.Html);
         Assert.DoesNotContain("下" + tag + "他", p.Html);
         // 下属部门的选择框（工作总结）：下级部门只列一次
-        Assert.Single(Regex.Matches((await boss.Get("Generalize/GeneralizeList.aspx")).Html, "<option value=\"" + subDept + "\">"));
+        var du = Regex.Match((await boss.Get("Generalize/GeneralizeList.aspx")).Html, "id=\"ChooseDU1_ddlDept\".*?</select>", RegexOptions.Singleline).Value;
+        Assert.Single(Regex.Matches(du, "<option value=\"" + subDept + "\">"));
     }
 }
