@@ -45,7 +45,6 @@ public partial class Workflow_WorkflowAdd : BasePage
         strText = good.ToString();
         if (good > 0 && checkflow && flowto!="0")
         {
-            BaseTool bt = new BaseTool();
             string strSql1 = "INSERT INTO "+TableName.TB_WorkReview+"(WID,[UserID],[RUserID],[Enable],[CreateUser],[CreateTime])VALUES((select max(ID) from "+TableName.TB_Workflow+" where CreateUser="+ToSqlNumber(BaseBN.Decrypt(HttpContext.Current.Request.Cookies[BaseTool.CK_User].Value))+"),"+ToSqlNumber(flowto)+",0,0,0,getdate())";
             Func.RunSql(strSql1);
         }
