@@ -91,7 +91,7 @@ public partial class Generalize_GeneralizeList : BasePage
                 }
                 else if (ChooseDU1.DUdvalue != BtnObject.AllDU && ChooseDU1.DUdvalue != "")
                 {//选择特定部门
-                    BaseTool t = new global::BaseTool();
+                    BaseTool t = new BaseTool();
                     strSql += " and CreatMan in (select F_UserId from tf_User where F_DepartmentId in (" + t.GetDeptChild(ChooseDU1.DUdvalue) + "))";
                 }
             }
@@ -103,12 +103,12 @@ public partial class Generalize_GeneralizeList : BasePage
                 }
                 else if (ChooseDU1.DUdvalue != BtnObject.AllDU && ChooseDU1.DUdvalue != "")
                 {//选择特定部门
-                    BaseTool t = new global::BaseTool();
+                    BaseTool t = new BaseTool();
                     strSql += " and CreatMan in (select F_UserId from tf_User where F_DepartmentId in (" + t.GetDeptChild(ChooseDU1.DUdvalue) + "))";
                 }
                 else
                 {
-                    BaseTool t = new global::BaseTool();
+                    BaseTool t = new BaseTool();
                     strSql += " and CreatMan in (select F_UserId from tf_User where F_DepartmentId in (" + t.GetDeptChild(ChooseDU1.topDept) + "))";
                 }
             }
@@ -168,7 +168,7 @@ public partial class Generalize_GeneralizeList : BasePage
                 }
                 else if (ChooseDU1.DUdvalue != BtnObject.AllDU && ChooseDU1.DUdvalue != "")
                 {//选择特定部门
-                    BaseTool t = new global::BaseTool();
+                    BaseTool t = new BaseTool();
                     sql += " and CreatMan in (select F_UserId from tf_User where F_DepartmentId in (" + t.GetDeptChild(ChooseDU1.DUdvalue) + "))";
                 }
             }
@@ -180,12 +180,12 @@ public partial class Generalize_GeneralizeList : BasePage
                 }
                 else if (ChooseDU1.DUdvalue != BtnObject.AllDU && ChooseDU1.DUdvalue != "")
                 {//选择特定部门
-                    BaseTool t = new global::BaseTool();
+                    BaseTool t = new BaseTool();
                     sql += " and CreatMan in (select F_UserId from tf_User where F_DepartmentId in (" + t.GetDeptChild(ChooseDU1.DUdvalue) + "))";
                 }
                 else
                 {
-                    BaseTool t = new global::BaseTool();
+                    BaseTool t = new BaseTool();
                     sql += " and CreatMan in (select F_UserId from tf_User where F_DepartmentId in (" + t.GetDeptChild(ChooseDU1.topDept) + "))";
                 }
             }
@@ -341,7 +341,7 @@ public partial class Generalize_GeneralizeList : BasePage
         if (e.Row.RowIndex != -1)
         {//防止非数据行数据绑定操作
 
-            BaseTool t = new global::BaseTool();
+            BaseTool t = new BaseTool();
 
             //判断删除按钮是否能它显示
             if (DataBinder.Eval(e.Row.DataItem, "CreatMan", "") != BaseBN.Decrypt(HttpContext.Current.Request.Cookies["sapZh1b"].Value))

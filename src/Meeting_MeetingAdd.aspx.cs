@@ -45,7 +45,7 @@ public class Meeting_MeetingAdd : BasePage
 		string KeyFunctionalPage = "";
 		for (int i = 0; i < dt.Rows.Count; i++)
 		{
-			KeyFunctionalPage = KeyFunctionalPage + ((object)dt.Rows[i][ConstV.Field_Name]).ToString() + ConstV.KeyFunctionalPage;
+			KeyFunctionalPage = KeyFunctionalPage + dt.Rows[i][ConstV.Field_Name].ToString() + ConstV.KeyFunctionalPage;
 		}
 		if (KeyFunctionalPage.Length > 0)
 		{

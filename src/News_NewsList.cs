@@ -285,7 +285,7 @@ public class News_NewsList : BasePage
         {
             string iStr = "";
 
-            if (e.Row.Cells[1].Text == ((int)(DtbHide.是)).ToString())
+            if (e.Row.Cells[1].Text == ((int)DtbHide.是).ToString())
             {
                 iStr += "，停用";
             }

@@ -82,7 +82,7 @@ public class Platform_FirstShow : BasePage
             int num = dt.Rows.Count > 3 ? 3 : dt.Rows.Count;
             for (int i = 0; i < num; i++)
             {
-                showText = showText + ConstV.PopNotify3 + ((object)dt.Rows[i][ConstV.Field_DySpaceName]).ToString() + ConstV.PopNotify4 + ((object)dt.Rows[i][ConstV.Field_Complete]).ToString() + ConstV.PopNotify5;
+                showText = showText + ConstV.PopNotify3 + dt.Rows[i][ConstV.Field_DySpaceName].ToString() + ConstV.PopNotify4 + dt.Rows[i][ConstV.Field_Complete].ToString() + ConstV.PopNotify5;
             }
         }
         Common_Pop_Center_C_T.InnerHtml = showText;

@@ -88,8 +88,8 @@ public class Ui_ChooseDU : System.Web.UI.UserControl
             for (int i = 0; i < dt.Rows.Count; i++)
             {
                 DataRow dr = DepDT.NewRow();
-                dr["DepID"] = ((object)dt.Rows[i]["DepID"]).ToString();//第一列为ID（隐藏）
-                dr["DepName"] = BaseStr.GetPStrLast("　　　　", ((object)dt.Rows[i]["DepID"]).ToString()) + ((object)dt.Rows[i]["DepName"]).ToString(); //第二列为名称 
+                dr["DepID"] = dt.Rows[i]["DepID"].ToString();//第一列为ID（隐藏）
+                dr["DepName"] = BaseStr.GetPStrLast("　　　　", dt.Rows[i]["DepID"].ToString()) + dt.Rows[i]["DepName"].ToString(); //第二列为名称 
                 DepDT.Rows.Add(dr);
             }
 
@@ -113,13 +113,13 @@ public class Ui_ChooseDU : System.Web.UI.UserControl
             for (int i = 0; i < dt.Rows.Count; i++)
             {
                 DataRow dr = DepDT.NewRow();
-                dr["DepID"] = ((object)dt.Rows[i]["DepID"]).ToString();//第一列为ID（隐藏）
-                dr["DepName"] = BaseStr.GetPStrLast("　　　　", ((object)dt.Rows[i]["DepID"]).ToString()) + ((object)dt.Rows[i]["DepName"]).ToString(); //第二列为名称 
+                dr["DepID"] = dt.Rows[i]["DepID"].ToString();//第一列为ID（隐藏）
+                dr["DepName"] = BaseStr.GetPStrLast("　　　　", dt.Rows[i]["DepID"].ToString()) + dt.Rows[i]["DepName"].ToString(); //第二列为名称 
                 DepDT.Rows.Add(dr);
 
                 // Recursing right after adding a row puts each department directly before its own
                 // subtree.
-                ListDepDT(((object)dt.Rows[i]["DepID"]).ToString());
+                ListDepDT(dt.Rows[i]["DepID"].ToString());
             }
         }
     }

@@ -33,7 +33,7 @@ public class Ui_ChooseDate : System.Web.UI.UserControl
             // A value that cannot be parsed clears the box.
             try
             {
-                this.tbDate.Text = Convert.ToDateTime(value).ToShortDateString().ToString();
+                this.tbDate.Text = Convert.ToDateTime(value).ToShortDateString();
             }
             catch (System.Exception ex)
             {

@@ -31,7 +31,7 @@ public class Ui_ChooseDept : System.Web.UI.UserControl
     private void ShowDept()
     {
         SubDept("0");//无上级
-        ddlDept.Items.Insert(0, new ListItem("×"+FuncTypes.GetParValue("LgFBaseDeptName")+"数据", ((int)(DataWithAll.无)).ToString()));
+        ddlDept.Items.Insert(0, new ListItem("×"+FuncTypes.GetParValue("LgFBaseDeptName")+"数据", ((int)DataWithAll.无).ToString()));
     }
 
     //显示该部门下的子部门
