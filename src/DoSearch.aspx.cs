@@ -66,8 +66,7 @@ public partial class Search_DoSearch : BasePage
             dr["mytype"] = "新闻租迁";
             dtall.Rows.Add( dr );
         }
-        object[] userQuery = new object[] { "Select top 50 cid,ctitle from wf_main where wfsort='1401' and (cuid=", GetUserIdNumber(), " or ccreateman=", GetUserIdNumber(), ") and ctitle like '%", ViewState["key"], "%' " };
-        strsql = String.Concat( userQuery );
+        strsql = "Select top 50 cid,ctitle from wf_main where wfsort='1401' and (cuid=" + GetUserIdNumber() + " or ccreateman=" + GetUserIdNumber() + ") and ctitle like '%" + ViewState["key"] + "%' ";
         dt = Func.GetDataTable( strsql );
         for ( i = 0; i < dt.Rows.Count; i++ )
         {
@@ -306,9 +305,7 @@ public partial class Search_DoSearch : BasePage
     /// <returns></returns>
     private string GetTravelSql()
     {
-        object[] travelQuery = new object[] { "Select top 50 cid,ctitle from wf_main where wfsort='1101' and ctitle like '%", ViewState["key"], "%' and (cuid=", GetUserIdNumber(), " or ccreateman=", GetUserIdNumber(), ") " };
-        string wheres = String.Concat( travelQuery );
-        return wheres;
+        return "Select top 50 cid,ctitle from wf_main where wfsort='1101' and ctitle like '%" + ViewState["key"] + "%' and (cuid=" + GetUserIdNumber() + " or ccreateman=" + GetUserIdNumber() + ") ";
     }
 
     /// <summary>
