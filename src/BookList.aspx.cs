@@ -27,7 +27,7 @@ public partial class Book_BookList : BasePage
             }
             PageInit();//初始化列表页
         }
-        Common_TableSearch.Style.Add(Hid_J.pk3244, SearchShowState.Value);//保证页面刷新时考察是否显示高级表单
+        Common_TableSearch.Style.Add(_css.display, SearchShowState.Value);//保证页面刷新时考察是否显示高级表单
         if (rbl_whose.SelectedValue == SelWho.Down)
         {
             li_whose.Style.Add(_css.display, _css.block);

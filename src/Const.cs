@@ -129,11 +129,6 @@ public class _p
     public const string p47511 = "p47511";
 }
 
-public class Hid_J
-{
-    public const string pk3244 = "display";
-}
-
 public class _css
 {
     public const string display = "display";
