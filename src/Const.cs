@@ -1,8 +1,5 @@
 using System;
 
-// User.aspx.cs 引用 CST 命名空间；ProSet 在全局命名空间，Setting_Department/Roles/UserAdd 不引用 CST
-namespace CST { }
-
 /// <summary>
 /// 系统设置：权限码、图片路径
 /// </summary>
