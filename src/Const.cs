@@ -29,7 +29,6 @@ public class TableName
 public class ConstV
 {
     public const string UserID = "sapZh1b";
-    public const string userID = "sapZh1b";
     public const string departPositionID = "DepID";
     // 会议
     public const string Key_FunctionalPage_sql = "SELECT ID,RealName AS Name FROM DcUser";
@@ -45,38 +44,36 @@ public class ConstV
     public const string End = ")";
     // 首页
     // 弹窗提示：登录写入的 Cookie sap62VnrQ 为 "0" 时显示；“今日不再提示”关闭后写入 "2"，一天内不再显示
-    public const string CPID = "sap62VnrQ";
-    public const string CPValue_2 = "0";
+    public const string PopCookie = "sap62VnrQ";
+    public const string PopShow = "0";
     // 弹窗提示：本人今天未完成的日程（Schedule）
-    public const string CPIDValue = "select Name as DySpaceName,ExeTime as Complete from Schedule where UserId=";
-    public const string YL = " and FinishTime is null";
+    public const string PopSchedule_sql = "select Name as DySpaceName,ExeTime as Complete from Schedule where UserId=";
+    public const string PopUnfinished_sql = " and FinishTime is null";
     public const string Date = " and cast(ExeTime as date)=(";
     public const string PopNotify1 = "您今天有 ";
     public const string PopNotify2 = " 项未完成的日程：";
     public const string PopNotify3 = "<br />";
     public const string PopNotify4 = "（";
     public const string PopNotify5 = "）";
-    public const string PopNotify6 = "0";
-    public const string PopNotify7 = "2";
-    public const string PopNotify8 = "sap62VnrQ";
+    public const string PopClosed = "2";
     public const string Field_DySpaceName = "DySpaceName";
     public const string Field_Complete = "Complete";
     public const string Visibility = "visibility";
     public const string Show = "visible";
     // 首页列表：本人日程
-    public const string grs1 = "select top 8 Id,Name,ExeTime from Schedule where UserId=";
-    public const string grs2 = " order by ExeTime desc";
+    public const string Schedule_sql1 = "select top 8 Id,Name,ExeTime from Schedule where UserId=";
+    public const string Schedule_sql2 = " order by ExeTime desc";
     // 本人参加的会议（Involved：与会人编号，逗号分开）
-    public const string hyrwh_sql = "select top 8 ID,Name,STime from SMeeting where concat(',',Involved,',') like '%,";
-    public const string hyrwh_sql1 = ",%' order by STime desc";
+    public const string Meeting_sql1 = "select top 8 ID,Name,STime from SMeeting where concat(',',Involved,',') like '%,";
+    public const string Meeting_sql2 = ",%' order by STime desc";
     // 新闻
-    public const string mians = "select top 8 id,Name,RTime from LgFBaseNews where Hide=0 order by IfTop desc,id desc";
+    public const string News_sql = "select top 8 id,Name,RTime from LgFBaseNews where Hide=0 order by IfTop desc,id desc";
     // 公众交流
-    public const string zhaopinjiuye = "select top 8 ID,Name,RTime from OA_Downtown_Body order by IfTop desc,ID desc";
+    public const string Downtown_sql = "select top 8 ID,Name,RTime from OA_Downtown_Body order by IfTop desc,ID desc";
     // 通讯录
-    public const string wenjuandiaocha = "select top 8 ID,Name,Company,CreateTime from LIMS_BOOK order by CreateTime desc";
+    public const string Book_sql = "select top 8 ID,Name,Company,CreateTime from LIMS_BOOK order by CreateTime desc";
     // 待审批的办公用品领用申请
-    public const string shouru = "select top 8 o.Id,o.OId,s.Name,o.Num,o.UName,o.[DateTime] from OfficeSupplies_Out o inner join OfficeSupplies s on s.Id=o.OId where o.Approval='待审批' order by o.Id desc";
+    public const string OSout_sql = "select top 8 o.Id,o.OId,s.Name,o.Num,o.UName,o.[DateTime] from OfficeSupplies_Out o inner join OfficeSupplies s on s.Id=o.OId where o.Approval='待审批' order by o.Id desc";
     // 本人工作总结
     public const string WORKLOG_SQL1 = "select top 8 g.ID,isnull(c.Name,'') as Title,g.CreateTime from Generalize g left join DcCustom c on c.ID=g.CSID where g.isdel=0 and g.CreateUser=";
     public const string WORKLOG_SQL2 = " order by g.ID desc";

@@ -41,14 +41,14 @@ public class Platform_FirstShow : BasePage
     {
 		div_OSout.Visible = MyPurview.Contains(PubConst.Platform_Name_OSout);
 
-        __ShowPop();
+        LoadPop();
         
-        grs();
-        hyrwh();
-        mianshen();
-        zhaopinjiuye();
-        wenjuandiaocha();
-        shouru();
+        BindSchedule();
+        BindMeeting();
+        BindNews();
+        BindDowntown();
+        BindBook();
+        BindOSout();
         worklog();
         xingzhengshenpi();
     }
@@ -56,9 +56,9 @@ public class Platform_FirstShow : BasePage
 	/// <summary>
     /// 加载弹窗提示信息;
     /// </summary>
-    private void __ShowPop()
+    private void LoadPop()
     {
-		if (BaseBN.Decrypt(Request.Cookies[ConstV.CPID].Value) == ConstV.CPValue_2)
+		if (BaseBN.Decrypt(Request.Cookies[ConstV.PopCookie].Value) == ConstV.PopShow)
 		{
 			PopNotify();
 		}
@@ -69,7 +69,7 @@ public class Platform_FirstShow : BasePage
         string showText = "";
 
         //获取此账号的信息;
-        string item = ConstV.CPIDValue + BaseBN.Decrypt(Request.Cookies[ConstV.UserID].Value) + ConstV.YL;
+        string item = ConstV.PopSchedule_sql + BaseBN.Decrypt(Request.Cookies[ConstV.UserID].Value) + ConstV.PopUnfinished_sql;
 
         //更改日期为今天日期;
         item = item + ConstV.Date + "'" + DateTime.Now.ToString("yyyy-MM-dd") + "'" + ConstV.End;
@@ -92,17 +92,17 @@ public class Platform_FirstShow : BasePage
         }
     }
 
-    private void grs()
+    private void BindSchedule()
 	{
-		string sql = ConstV.grs1 + BaseBN.Decrypt(Request.Cookies.Get(ConstV.UserID).Value) + ConstV.grs2;
+		string sql = ConstV.Schedule_sql1 + BaseBN.Decrypt(Request.Cookies.Get(ConstV.UserID).Value) + ConstV.Schedule_sql2;
 		DataTable dt = Func.GetDataTable(sql);
 
 		Repeater1.DataSource = dt;
 		Repeater1.DataBind();
 	}
-	private void hyrwh()
+	private void BindMeeting()
 	{
-		string sql = ConstV.hyrwh_sql + BaseBN.Decrypt(Request.Cookies.Get(ConstV.UserID).Value) + ConstV.hyrwh_sql1;
+		string sql = ConstV.Meeting_sql1 + BaseBN.Decrypt(Request.Cookies.Get(ConstV.UserID).Value) + ConstV.Meeting_sql2;
 		DataTable dt = Func.GetDataTable(sql);
 
 		Repeater2.DataSource = dt;
@@ -113,33 +113,33 @@ public class Platform_FirstShow : BasePage
 		    hlReview.Visible = true;
 		}
 	}
-	private void mianshen()
+	private void BindNews()
 	{
-		string sql = ConstV.mians;
+		string sql = ConstV.News_sql;
 		DataTable dt = Func.GetDataTable(sql);
 
 		Repeater3.DataSource = dt;
 		Repeater3.DataBind();
 	}
-	private void zhaopinjiuye()
+	private void BindDowntown()
 	{
-		string sql = ConstV.zhaopinjiuye;
+		string sql = ConstV.Downtown_sql;
 		DataTable dt = Func.GetDataTable(sql);
 
 		Repeater4.DataSource = dt;
 		Repeater4.DataBind();
 	}
-	private void wenjuandiaocha()
+	private void BindBook()
 	{
-		string sql = ConstV.wenjuandiaocha;
+		string sql = ConstV.Book_sql;
 		DataTable dt = Func.GetDataTable(sql);
 
 		Repeater5.DataSource = dt;
 		Repeater5.DataBind();
 	}
-	private void shouru()
+	private void BindOSout()
 	{
-		string sql = ConstV.shouru;
+		string sql = ConstV.OSout_sql;
 		DataTable dt = Func.GetDataTable(sql);
 
 		Repeater6.DataSource = dt;
@@ -162,7 +162,7 @@ public class Platform_FirstShow : BasePage
 
 		sql = sql + BaseBN.Decrypt(Request.Cookies.Get(ConstV.departPositionID).Value);
 		sql = sql + ConstV.CLInfo_initSQL2;
-		sql = sql + BaseBN.Decrypt(Request.Cookies.Get(ConstV.userID).Value);
+		sql = sql + BaseBN.Decrypt(Request.Cookies.Get(ConstV.UserID).Value);
 		sql = sql + ConstV.CLInfo_initSQL3;
 		DataTable dt = Func.GetDataTable(sql);
 
@@ -190,12 +190,12 @@ public class Platform_FirstShow : BasePage
     [AjaxPro.AjaxMethod]
     public void ShowPop(bool choice)
     {
-        string item = ConstV.PopNotify6;
+        string item = ConstV.PopShow;
         if (choice)
         {
-            item = ConstV.PopNotify7;//手动关闭
+            item = ConstV.PopClosed;//手动关闭
         }
-        HttpContext.Current.Response.Cookies[ConstV.PopNotify8].Value = BaseBN.Encrypt(item);
-        HttpContext.Current.Response.Cookies[ConstV.PopNotify8].Expires = DateTime.Now.AddDays(1);
+        HttpContext.Current.Response.Cookies[ConstV.PopCookie].Value = BaseBN.Encrypt(item);
+        HttpContext.Current.Response.Cookies[ConstV.PopCookie].Expires = DateTime.Now.AddDays(1);
     }
 }
