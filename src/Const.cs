@@ -31,15 +31,13 @@ public class ConstV
     public const string UserID = "sapZh1b";
     public const string departPositionID = "DepID";
     // 会议
-    public const string Key_FunctionalPage_sql = "SELECT ID,RealName AS Name FROM DcUser";
-    public const string Field_Name = "ID";
-    public const string KeyFunctionalPage = ",";
-    public const string Field_KeyFunctionalPage = "values";
-    public const string meeting = "~/upload/";
-    public const string dot = "";
+    public const string Involved_sql = "SELECT ID,RealName AS Name FROM DcUser";
+    public const string Field_ID = "ID";
+    public const string Attribute_Values = "values";
+    public const string UploadPath = "~/upload/";
     public const string NOW = "getdate()";
     public const string quotation = "'";
-    public const string epp_meeting_houml = "INSERT INTO SMeeting(Name,Involved,STime,Place,TimeL,Remark,Attachment,Applicant) VALUES(";
+    public const string Meeting_Insert_sql = "INSERT INTO SMeeting(Name,Involved,STime,Place,TimeL,Remark,Attachment,Applicant) VALUES(";
     public const string comma = ",";
     public const string End = ")";
     // 首页

@@ -37,21 +37,21 @@ public class Meeting_MeetingAdd : BasePage
     private void Page_first()
     {
 		//加载常参;
-		string sql = ConstV.Key_FunctionalPage_sql;
+		string sql = ConstV.Involved_sql;
 		DataTable dt = Func.GetDataTable(sql);
 		cbInvolved.DataSource = dt;
 		cbInvolved.DataBind();
 
-		string KeyFunctionalPage = "";
+		string values = "";
 		for (int i = 0; i < dt.Rows.Count; i++)
 		{
-			KeyFunctionalPage = KeyFunctionalPage + dt.Rows[i][ConstV.Field_Name].ToString() + ConstV.KeyFunctionalPage;
+			values = values + dt.Rows[i][ConstV.Field_ID].ToString() + ConstV.comma;
 		}
-		if (KeyFunctionalPage.Length > 0)
+		if (values.Length > 0)
 		{
-			KeyFunctionalPage = KeyFunctionalPage.TrimEnd(','); ;
+			values = values.TrimEnd(',');
 		}
-		cbInvolved.Attributes[ConstV.Field_KeyFunctionalPage] = KeyFunctionalPage;
+		cbInvolved.Attributes[ConstV.Attribute_Values] = values;
     }
 
     [AjaxPro.AjaxMethod]
@@ -61,7 +61,7 @@ public class Meeting_MeetingAdd : BasePage
         {
             return "";
         }
-        File.Delete(Server.MapPath(ConstV.meeting + name + ConstV.dot));
+        File.Delete(Server.MapPath(ConstV.UploadPath + name));
         return "";
     }
 
@@ -69,7 +69,7 @@ public class Meeting_MeetingAdd : BasePage
     public string Save(string name, string involved, string stime, string place, string timel, string remark, string attachment)
     {
         stime = stime == "" ? ConstV.NOW : ConstV.quotation + BaseBN.Format(stime) + ConstV.quotation;
-        string sql = ConstV.epp_meeting_houml;
+        string sql = ConstV.Meeting_Insert_sql;
         sql = sql + ConstV.quotation + BaseBN.Format(name) + ConstV.quotation;//会议名称
         sql = sql + ConstV.comma;
         sql = sql + ConstV.quotation + BaseBN.Format(involved) + ConstV.quotation;//与会人员
