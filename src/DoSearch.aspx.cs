@@ -221,11 +221,11 @@ public partial class Search_DoSearch : BasePage
     /// <returns></returns>
     private string GetDocumentSql()
     {
-        string order = "";
-        order = order + " (ctitle like '%" + ViewState["key"] + "%'";
-        order = order + " or cid like '%" + ViewState["key"] + "%'";
-        order = order + " or cinfo like '%" + ViewState["key"] + "%'";
-        order = order + " or ccontent like '%" + ViewState["key"] + "%') ";
+        string strWhere = "";
+        strWhere = strWhere + " (ctitle like '%" + ViewState["key"] + "%'";
+        strWhere = strWhere + " or cid like '%" + ViewState["key"] + "%'";
+        strWhere = strWhere + " or cinfo like '%" + ViewState["key"] + "%'";
+        strWhere = strWhere + " or ccontent like '%" + ViewState["key"] + "%') ";
         BaseTool bt;
         if ( MyPurview.Contains( "公文签报|查阅全部" ) )
         {
@@ -235,15 +235,15 @@ public partial class Search_DoSearch : BasePage
         {
             bt = new BaseTool();
             //递归查询所有下属主管
-            order = order + " and cuid in (select F_UserId from tf_User where F_DepartmentId in (" + bt.GetDeptChild( BaseBN.Decrypt( Request.Cookies.Get( LbCookie.UserDU ).Value ) ) + "))";
+            strWhere = strWhere + " and cuid in (select F_UserId from tf_User where F_DepartmentId in (" + bt.GetDeptChild( BaseBN.Decrypt( Request.Cookies.Get( LbCookie.UserDU ).Value ) ) + "))";
         }
         else
         {
-            order = order + " and cuid=" + GetUserIdNumber();
+            strWhere = strWhere + " and cuid=" + GetUserIdNumber();
         }
-        string wheres = "Select top 50 cid,ctitle from wf_main where wfsort='0101' and " + order + " ";
+        string sql = "Select top 50 cid,ctitle from wf_main where wfsort='0101' and " + strWhere + " ";
 
-        return wheres;
+        return sql;
     }
     /// <summary>
     /// 返回人事管理的查询语句
@@ -251,8 +251,8 @@ public partial class Search_DoSearch : BasePage
     /// <returns></returns>
     private string GetPersonnelSql()
     {
-        string order = "";
-        order = order + " (isnull(xm,'') like '%" + ViewState["key"] + "%') ";
+        string strWhere = "";
+        strWhere = strWhere + " (isnull(xm,'') like '%" + ViewState["key"] + "%') ";
         BaseTool bt;
         if ( MyPurview.Contains( "人事管理|查阅全部" ) )
         {
@@ -260,15 +260,15 @@ public partial class Search_DoSearch : BasePage
         else if ( MyPurview.Contains( "人事管理|查阅下属" ) )
         {
             bt = new BaseTool();
-            order = order + " and uid in (select F_UserId from tf_User where F_DepartmentId in (" + bt.GetDeptChild( BaseBN.Decrypt( Request.Cookies.Get( LbCookie.UserDU ).Value ) ) + "))";
+            strWhere = strWhere + " and uid in (select F_UserId from tf_User where F_DepartmentId in (" + bt.GetDeptChild( BaseBN.Decrypt( Request.Cookies.Get( LbCookie.UserDU ).Value ) ) + "))";
         }
         else
         {
-            order = order + " and uid=" + GetUserIdNumber();
+            strWhere = strWhere + " and uid=" + GetUserIdNumber();
         }
-        string wheres = "Select top 50 * from Hr_rsgl_info where " + order + " ";
+        string sql = "Select top 50 * from Hr_rsgl_info where " + strWhere + " ";
 
-        return wheres;
+        return sql;
     }
     /// <summary>
     /// 返回费用报销的查询语句
@@ -276,12 +276,12 @@ public partial class Search_DoSearch : BasePage
     /// <returns></returns>
     private string GetExpenseSql()
     {
-        string order = "";
-        order = order + " (ctitle like '%" + ViewState["key"] + "%'";
-        order = order + " or cid like '%" + ViewState["key"] + "%'";
-        order = order + " or cinfo like '%" + ViewState["key"] + "%'";
-        order = order + " or ccontent like '%" + ViewState["key"] + "%'";
-        order = order + " or cbumen like '%" + ViewState["key"] + "%') ";
+        string strWhere = "";
+        strWhere = strWhere + " (ctitle like '%" + ViewState["key"] + "%'";
+        strWhere = strWhere + " or cid like '%" + ViewState["key"] + "%'";
+        strWhere = strWhere + " or cinfo like '%" + ViewState["key"] + "%'";
+        strWhere = strWhere + " or ccontent like '%" + ViewState["key"] + "%'";
+        strWhere = strWhere + " or cbumen like '%" + ViewState["key"] + "%') ";
         BaseTool bt;
         if ( MyPurview.Contains( "费用报销|查阅全部" ) )
         {
@@ -289,15 +289,15 @@ public partial class Search_DoSearch : BasePage
         else if ( MyPurview.Contains( "费用报销|查阅下属" ) )
         {
             bt = new BaseTool();
-            order = order + " and cuid in (select F_UserId from tf_User where F_DepartmentId in (" + bt.GetDeptChild( BaseBN.Decrypt( Request.Cookies.Get( LbCookie.UserDU ).Value ) ) + "))";
+            strWhere = strWhere + " and cuid in (select F_UserId from tf_User where F_DepartmentId in (" + bt.GetDeptChild( BaseBN.Decrypt( Request.Cookies.Get( LbCookie.UserDU ).Value ) ) + "))";
         }
         else
         {
-            order = order + " and cuid=" + GetUserIdNumber();
+            strWhere = strWhere + " and cuid=" + GetUserIdNumber();
         }
-        string wheres = "Select top 50 cid,ctitle from wf_main where wfsort='1503' and " + order + " ";
+        string sql = "Select top 50 cid,ctitle from wf_main where wfsort='1503' and " + strWhere + " ";
 
-        return wheres;
+        return sql;
     }
     /// <summary>
     /// 返回出差申请的查询语句
