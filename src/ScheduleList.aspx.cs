@@ -122,17 +122,17 @@ public partial class Schedule_ScheduleList : BasePage, System.Web.SessionState.I
         {
             sqlstr += " and t1.F_UserId=" + SqlId(BaseBN.Decrypt(Request.Cookies.Get("sapZh1b").Value));
         }
-        string wherestr = rblflag.SelectedValue == "2" ? "desc" : "";
+        string orderstr = rblflag.SelectedValue == "2" ? "desc" : "";
         string sql = "select top " +PageSize +" * from (select row_number()over(order by t2.F_Start desc,t2.F_EmergencyID desc) as rownum, t2.*,t3.F_Name from (" +
                      "select distinct t0.F_EmergencyID,F_Title,F_Start,F_EmergencyGradeId,case when t0.F_FinishTime is null then '' else '1' end as flag from OA_Emergency t0 left join OA_Emprecord t1 on t0.F_EmergencyID=t1.F_EmergencyID"+
                      " where t0.F_IsDelete=0" + sqlstr + ") t2 left join OA_EmergencyGrade t3 on t2.F_EmergencyGradeId=t3.F_EmergencyGradeId) b where rownum>" + PageSize * Convert.ToInt32(CurPage.Value) +
-                     " order by rownum,F_Start " + wherestr+ " ,F_EmergencyID " + wherestr + "";
+                     " order by rownum,F_Start " + orderstr+ " ,F_EmergencyID " + orderstr + "";
         DataTable dt = MyDll.Func.GetDataTable(sql);
         return dt;
     }
 
     #region 计算总行数
-    private int param1()
+    private int GetTotalCount()
     {
         string sql = "select count(*) from (select distinct t0.F_EmergencyID,F_Title,F_Start,case when t0.F_FinishTime is null then '' else '1' end as flag from OA_Emergency t0 left join OA_Emprecord t1 on t0.F_EmergencyID=t1.F_EmergencyID"+
                      " where t0.F_IsDelete=0 ";
@@ -207,11 +207,11 @@ public partial class Schedule_ScheduleList : BasePage, System.Web.SessionState.I
     #endregion
     private void RowCount()
     {
-        int iAllRows = param1();
+        int iAllRows = GetTotalCount();
         int iToltalPage = 0;
         lbNumpp.Text = this.PageSize.ToString();
         lbTotalCount.Text = iAllRows.ToString();
-        iToltalPage = iAllRows / PageSize + Page1(iAllRows, PageSize) - 1;
+        iToltalPage = iAllRows / PageSize + GetExtraPage(iAllRows, PageSize) - 1;
         if (iToltalPage == -1) { iToltalPage = 0; }
         hidTotalPage.Value = iToltalPage.ToString();
         //以下防止无记录时当前页和总页数显示出现混乱（因为行数 / 每页记录数即是0）
@@ -222,10 +222,10 @@ public partial class Schedule_ScheduleList : BasePage, System.Web.SessionState.I
     }
 
     //计算总页数中的余数
-    private int Page1(int param1, int param2)
+    private int GetExtraPage(int count, int size)
     {
         int result = 0;
-        if (param1 % param2 != 0 && param1 != 0) result = 1; else result = 0;
+        if (count % size != 0 && count != 0) result = 1; else result = 0;
         return result;
     }
     #endregion
