@@ -205,11 +205,11 @@ public partial class Generalize_GeneralizeList : BasePage
     /// </summary>
     private void SetPageInfo()
     {
-        int blackCount = GetTotalCount();
+        int totalCount = GetTotalCount();
         int pageCount = 0;
         lbNumpp.Text = PageSize.ToString();
-        lbTotalCount.Text = blackCount.ToString();
-        pageCount = blackCount / PageSize + isRemain(blackCount, PageSize) - 1;
+        lbTotalCount.Text = totalCount.ToString();
+        pageCount = totalCount / PageSize + isRemain(totalCount, PageSize) - 1;
         if (pageCount == -1) pageCount = 0;
         hidTotalPage.Value = pageCount.ToString();
         if (Convert.ToInt32(this.CurPage.Value) > pageCount) CurPage.Value = hidTotalPage.Value;
@@ -369,8 +369,8 @@ public partial class Generalize_GeneralizeList : BasePage
     {
         if (e.CommandName == "mydel")
         {
-            string sdsda = "update " + TableName.TB_Generalize + " set isdel=1 where ID=@p0";
-            MyDll.Func.RunSql(sdsda, e.CommandArgument.ToString());
+            string sql = "update " + TableName.TB_Generalize + " set isdel=1 where ID=@p0";
+            MyDll.Func.RunSql(sql, e.CommandArgument.ToString());
             SetPageInfo();
         }
     }
