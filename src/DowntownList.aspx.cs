@@ -44,20 +44,20 @@ public partial class Downtown_DowntownList : BasePage
 
     private DataTable GetDataTable()
     {
-        string shitiaoshu = "";
+        string strWhere = "";
         if (ChooseCS1.CSID != 0)
         {
-            shitiaoshu = shitiaoshu + " and LimsDowntown.CsID=" + ChooseCS1.CSID.ToString();
+            strWhere = strWhere + " and LimsDowntown.CsID=" + ChooseCS1.CSID.ToString();
         }
         if (tbName.Text.Trim() != "")
         {
-            shitiaoshu = shitiaoshu + " and LimsDowntown.Name='" + BaseBN.Format(tbName.Text.Trim()) + "'";
+            strWhere = strWhere + " and LimsDowntown.Name='" + BaseBN.Format(tbName.Text.Trim()) + "'";
         }
 
         string sqlCommand = " select top " + PageSize.ToString() + " * from ("
             + " select row_number() OVER(order by LimsDowntown.ID desc) OrderNumber, LimsDowntown.*,SSCS.CsName from LimsDowntown"
             + " left join SSCS on LimsDowntown.CsID=SSCS.ID"
-            + " where 1=1 " + shitiaoshu + " ) t where OrderNumber>" + PageSize * Convert.ToInt32(CurPage.Value) + ""
+            + " where 1=1 " + strWhere + " ) t where OrderNumber>" + PageSize * Convert.ToInt32(CurPage.Value) + ""
             + " order by OrderNumber ";
         DataTable dt = MyDll.Func.GetDataTable(sqlCommand);
         return dt;
@@ -215,11 +215,11 @@ public partial class Downtown_DowntownList : BasePage
             LoadData();
         }
     }
-    private void GetFileDel(string typename)
+    private void GetFileDel(string id)
     {
         string strSql = "select LimsDowntown.*"
         + " from LimsDowntown"
-        + " where LimsDowntown.ID=" + typename;
+        + " where LimsDowntown.ID=" + id;
         DataTable dt = MyDll.Func.GetDataTable(strSql);
         if (dt.Rows.Count > 0)
         {
