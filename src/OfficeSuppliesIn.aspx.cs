@@ -37,17 +37,17 @@ public partial class OfficeSupplies_OfficeSuppliesIn : BasePage
     public string Save(string id, string num,string remark)
     {
         CheckAjaxPurview(Privilege.办公用品登记);
-        string userid = BaseBN.Decrypt(id);
+        string listid = BaseBN.Decrypt(id);
         //执行sql
         string sql = "insert into OS_set(listid,num,remark)values (" +
-                    userid +
+                    listid +
                     "," + BaseBN.Format(num) +
                     ",'" + BaseBN.Format(remark) +
                     "')";
         string sql2 = sql +
                     ";" +
                     "update OS_list set inventory=inventory+" + BaseBN.Format(num) +
-                    " where id=" + userid;
+                    " where id=" + listid;
         return Func.RunSql(sql2).ToString();
     }
 }
