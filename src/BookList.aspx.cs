@@ -190,11 +190,11 @@ public partial class Book_BookList : BasePage
     /// </summary>
     private void PageInit()
     {
-        int totalMails = GetTotal();
+        int totalCount = GetTotal();
         int totalPage = 0;//总页  
         lbNumpp.Text = PageSize.ToString();
-        lbTotalCount.Text = totalMails.ToString();
-        totalPage = totalMails / PageSize + IfCanDevideNoBalance(totalMails, PageSize) - 1;
+        lbTotalCount.Text = totalCount.ToString();
+        totalPage = totalCount / PageSize + IfCanDevideNoBalance(totalCount, PageSize) - 1;
         if (totalPage == -1) totalPage = 0;//总页码
 
         hidTotalPage.Value = totalPage.ToString();

@@ -18,14 +18,14 @@ public partial class Book_BookView : BasePage
         if (!IsPostBack)
         {
             Top1.lc = Menu.BookList;
-            getTaskView();
+            getBookView();
         }
     }    
 
     /// <summary>
     /// 显示通讯录详细信息
     /// </summary>
-    private void getTaskView()
+    private void getBookView()
     {
         string sql = "select * from V_Book where PKID=@p0";
         DataTable dt = Func.GetDataTable(sql, id);
