@@ -62,31 +62,29 @@ public class Setting_Roles : BasePage
     
     private string CreateRoles()
     {
-        string strDep = "";
+        string strRoles = "";
         
         string strsql = " select * from [roles] where id > 0 order by id desc";
         
-        DataTable dtDep = MyDll.Func.GetDataTable(strsql);
-        int rows = dtDep.Rows.Count;
+        DataTable dtRoles = MyDll.Func.GetDataTable(strsql);
+        int rows = dtRoles.Rows.Count;
         
         if (rows > 0)
         {
-            BaseTool oBaseTool = new BaseTool();
-            
-            for (int i = 0; i < dtDep.Rows.Count; i++)
+            for (int i = 0; i < dtRoles.Rows.Count; i++)
             {
-            	strDep = strDep + "<tr id=\"tr_"+ dtDep.Rows[i]["id"].ToString() +"\" style=\"cursor:pointer\" onclick=\"SwitchPur('" + dtDep.Rows[i]["id"].ToString() + 
-                         "')\"><td style='border-right:solid 1px #000'>" + HttpUtility.HtmlEncode(dtDep.Rows[i]["name"].ToString()) + "</td><td align='center'><a href=\"Javascript:ShowPage('Edit','" + 
-                         dtDep.Rows[i]["id"].ToString() + "','" + BaseTool.JsAttr(dtDep.Rows[i]["name"].ToString()) + "');\">" + 
+            	strRoles = strRoles + "<tr id=\"tr_"+ dtRoles.Rows[i]["id"].ToString() +"\" style=\"cursor:pointer\" onclick=\"SwitchPur('" + dtRoles.Rows[i]["id"].ToString() + 
+                         "')\"><td style='border-right:solid 1px #000'>" + HttpUtility.HtmlEncode(dtRoles.Rows[i]["name"].ToString()) + "</td><td align='center'><a href=\"Javascript:ShowPage('Edit','" + 
+                         dtRoles.Rows[i]["id"].ToString() + "','" + BaseTool.JsAttr(dtRoles.Rows[i]["name"].ToString()) + "');\">" + 
                          "<img src=\"" + ProSet.cImage_BaseUrl + "Show/Image/b_edit.png\" alt=\"修改\" title=\"修改\" style=\"border:0\" border=\"0\" align=\"texttop\"/>" + 
                          "</a>&nbsp;&nbsp;&nbsp;<a onclick=\"Javascript: return confirm('确实要删除吗？');\" href=\"Javascript:Del('" + 
-                         dtDep.Rows[i]["id"].ToString() + "');\">" + 
+                         dtRoles.Rows[i]["id"].ToString() + "');\">" + 
                          "<img src=\"" + ProSet.cImage_BaseUrl + "Show/Image/b_drop.png\" alt=\"删除\" title=\"删除\" style=\"border:0\" border=\"0\" align=\"texttop\"/>" + 
                          "</a></td></tr>";
             }
         }
         
-        return strDep;
+        return strRoles;
     }
     
     #endregion
