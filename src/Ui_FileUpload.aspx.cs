@@ -24,11 +24,11 @@ public class Ui_FileUpload : System.Web.UI.Page, System.Web.SessionState.IRequir
             // FileName can carry the client's full path, so only the part after the last backslash
             // is kept.
             string filename = System.IO.Path.GetFileName(file.Substring(file.LastIndexOf("\\") + 1));
-            string h = filename;
+            string oldname = filename;
             // The extension is compared in lower case. A name with no dot yields the whole name,
             // which matches no entry.
-            string p = filename.Substring(filename.LastIndexOf(".") + 1).ToLower();
-            if (filename != "" && (p == "txt" || p == "doc" || p == "xls" || p == "rar" || p == "pdf" || p == "wps" || p == "jpg" || p == "png" || p == "gif"))
+            string ext = filename.Substring(filename.LastIndexOf(".") + 1).ToLower();
+            if (filename != "" && (ext == "txt" || ext == "doc" || ext == "xls" || ext == "rar" || ext == "pdf" || ext == "wps" || ext == "jpg" || ext == "png" || ext == "gif"))
             {
                 // The timestamp prefix lets uploads with the same name sit side by side in
                 // /upload/.
@@ -38,7 +38,7 @@ public class Ui_FileUpload : System.Web.UI.Page, System.Web.SessionState.IRequir
                 Session["upload"] = Session["upload"] + filename + ",";
                 // parent.down receives the upload time, the original name and the stored path,
                 // each escaped by JsEncode to stay inside its quoted argument.
-                Page.RegisterStartupScript("false", "<script language='javascript'>parent.down('" + DateTime.Now.ToString() + "','" + JsEncode(h) + "','" + JsEncode("/upload/" + filename) + "');</script> ");
+                Page.RegisterStartupScript("false", "<script language='javascript'>parent.down('" + DateTime.Now.ToString() + "','" + JsEncode(oldname) + "','" + JsEncode("/upload/" + filename) + "');</script> ");
             }
             else
             {
