@@ -1,9 +1,9 @@
 CREATE DATABASE IF NOT EXISTS program CHARACTER SET utf8mb4; USE program;
 SET NAMES utf8mb4;
 
--- Program: core schema (users, departments, roles, category lists) and seed.
+-- Program: the database (users, departments, roles, category lists, the modules' tables) and seed.
 -- Re-runnable: base tables are dropped and made again, views are replaced.
--- One base table per thing; every other name the code uses is a view onto it (DESIGN.md "One whole: data").
+-- One base table per thing; every other name the code uses is a view onto it.
 
 -- ---------------------------------------------------------------------------
 -- Functions the T-SQL of the program calls
@@ -274,7 +274,7 @@ CREATE TABLE LgFBaseNote (
 ) DEFAULT CHARSET=utf8mb4;
 
 -- 公众交流：OA_Downtown_Body 是本表；View_OA_Downtown（带类别名、作者名）和 LimsDowntown（列表、删除）是同一交流
--- SSCS（类别）见上文核心部分
+-- SSCS（类别）见上文
 DROP VIEW IF EXISTS View_OA_Downtown;
 DROP VIEW IF EXISTS LimsDowntown;
 DROP TABLE IF EXISTS OA_Downtown_Body;
@@ -322,9 +322,7 @@ DROP TRIGGER IF EXISTS SMeeting_bi;
 CREATE TRIGGER SMeeting_bi BEFORE INSERT ON SMeeting FOR EACH ROW
   SET NEW.UName = (SELECT RealName FROM DcUser WHERE ID = NEW.Applicant);
 
-SET NAMES utf8mb4;
-
--- Address book (Book): LIMS_BOOK is the table; XTBook and V_Book are its other names (DESIGN.md "One whole: data").
+-- Address book (Book): LIMS_BOOK is the table; XTBook and V_Book are its other names.
 
 DROP TABLE IF EXISTS LIMS_BOOK;
 CREATE TABLE LIMS_BOOK (                       -- Book/BookEdit (select *, insert, update)
@@ -402,10 +400,8 @@ CREATE OR REPLACE VIEW PR_pick AS
 CREATE OR REPLACE VIEW OfficeSupplies_Use AS
   SELECT Id, OId, Num, Remark, UId, UName, `DateTime` FROM OfficeSupplies_Out WHERE Approval = '通过';
 
-SET NAMES utf8mb4;
-
--- Schedules: Schedule is the table; OA_Emergency, OA_Emprecord and OA_EmergencyGrade are its other names
--- (DESIGN.md "One whole: data"); tf_User (the core schema) names the users.
+-- Schedules: Schedule is the table; OA_Emergency, OA_Emprecord and OA_EmergencyGrade are its other names;
+-- tf_User (above) names the users.
 
 DROP TABLE IF EXISTS Schedule;
 CREATE TABLE Schedule (                        -- Schedule/ScheduleAdd, ScheduleEdit, ScheduleView
@@ -509,8 +505,6 @@ CREATE OR REPLACE VIEW WF_UserDetails AS SELECT ID, RealName AS Name FROM DcUser
 
 -- 审批（BaseTool.GetReviewUserName）
 CREATE OR REPLACE VIEW gk_wf_req AS SELECT WID AS req_id, UserID AS review_user FROM WF_WorkReview;
-
-SET NAMES utf8mb4;
 
 -- 全文搜索（Search/DoSearch）的数据来源：本程序有这些数据的，是其本表上的视图；没有的，是空的普通表。
 
