@@ -33,7 +33,7 @@ public partial class Schedule_ScheduleList : BasePage, System.Web.SessionState.I
             RowCount();
         }
         Common_TableSearch.Style.Add("display", SearchShowState.Value);
-        if (rbl_whose.SelectedValue == "1")
+        if (rbl_whose.SelectedValue == SelWho.Down)
         {
             li_whose.Style.Add("display", "");
         }
@@ -81,7 +81,7 @@ public partial class Schedule_ScheduleList : BasePage, System.Web.SessionState.I
         {
             sqlstr += " and t0.F_EndTime<'" + SqlDate(ChooseDate2.DateDetail) + " 23:59:59.999'";
         }
-        if (rbl_whose.SelectedValue == "1")
+        if (rbl_whose.SelectedValue == SelWho.Down)
         {
             if (MyPurview.Contains("日程管理权限_日程管理_数据权限_全部"))
             {
@@ -160,7 +160,7 @@ public partial class Schedule_ScheduleList : BasePage, System.Web.SessionState.I
         {
             sql += " and t0.F_EndTime<'" + SqlDate(ChooseDate2.DateDetail) + " 23:59:59.999'";
         }
-        if (rbl_whose.SelectedValue == "1")
+        if (rbl_whose.SelectedValue == SelWho.Down)
         {
             if (this.MyPurview.Contains("日程管理权限_日程管理_数据权限_全部"))
             {
