@@ -343,7 +343,7 @@ public partial class Generalize_GeneralizeList : BasePage
 
             BaseTool t = new BaseTool();
 
-            //判断删除按钮是否能它显示
+            //批注链接只显示在他人的总结上
             if (DataBinder.Eval(e.Row.DataItem, "CreatMan", "") != BaseBN.Decrypt(HttpContext.Current.Request.Cookies["sapZh1b"].Value))
             {
                 ((HyperLink)e.Row.FindControl("HyperLink6")).Visible = true;
